@@ -10,6 +10,7 @@
 namespace GestorMedidasCoaccao
 {
     using System;
+    using System.ComponentModel;
     using System.Data;
     using System.Drawing;
     using System.Globalization;
@@ -171,7 +172,13 @@ namespace GestorMedidasCoaccao
             // has laid out and bound its rows. Only then can the header be measured in AutoSize
             // mode, and only then can the current cell that binding places on the first row be
             // cleared.
-            this.Shown += (a, b) => { this.BeginInvoke((Action)this.RegularAlturaCabecalho); this.BeginInvoke((Action)this.LimparSelecaoAutomatica); };
+            this.Shown += (a, b) => { this.BeginInvoke((Action)this.RegularAlturaCabecalho); this.BeginInvoke((Action)this.LimparSelecaoAutomatica); this.BeginInvoke((Action)this.ActualizarContagem); };
+            // Not every grid raises RowsAdded and RowsRemoved for rows that come through its data
+            // source (Mono's does not), so the count also follows each register's view, which
+            // adding, removing, transiting and filtering all change. It is read once the grid has
+            // caught up with the view.
+            foreach (TabelaRegistos tabela in TabelaRegistos.Activos)
+                tabela.Tabela.DefaultView.ListChanged += (a, b) => { if (b.ListChangedType != ListChangedType.ItemChanged && this.IsHandleCreated) this.BeginInvoke((Action)this.ActualizarContagem); };
             // 5 minutes gives 300000 ms.
             this.temporizador.Interval = (int)TimeSpan.FromMinutes(5).TotalMilliseconds; // verificar de 5 em 5 minutos se o dia já mudou
         }
@@ -203,7 +210,7 @@ namespace GestorMedidasCoaccao
                 switch (tabela.Alertas.Actual())
                 {
                     case Alertas.Tipo.Vermelho:
-                    case Alertas.Tipo.VermelhoPorConfirmar: fundo = Color.Red; letra = Color.White; break;      // vermelho
+                    case Alertas.Tipo.Expirado: fundo = Color.Red; letra = Color.White; break;      // vermelho
                     case Alertas.Tipo.Amarelo: fundo = Color.Yellow; letra = Color.Black; break;    // amarelo
                     default: fundo = SystemColors.Control; letra = SystemColors.ControlText; break; // cor normal
                 }
@@ -277,7 +284,9 @@ namespace GestorMedidasCoaccao
                 return;
             // Adding the grid to another tab's controls takes it out of the tab it was in before.
             separador.Controls.Add(this.tabelaVisualRegistos);
-            Rectangle area = separador.ClientRectangle; // 1px de folga à volta, para não tapar a moldura do separador
+            // The area every page gets, since a page added before the control has a handle keeps
+            // its default size until it is first shown.
+            Rectangle area = new Rectangle(Point.Empty, this.separadores.DisplayRectangle.Size); // 1px de folga à volta, para não tapar a moldura do separador
             // Leaves 1 px on every side. A 300x200 client area gives a grid at (1,1) sized
             // 298x198.
             this.tabelaVisualRegistos.Bounds = new Rectangle(area.X + 1, area.Y + 1, area.Width - 2, area.Height - 2);
@@ -322,6 +331,8 @@ namespace GestorMedidasCoaccao
             this.RegularAlturasLinhas();
         }
 
+        private void ActualizarContagem() { this.ActualizarNumeroLinhas(null, null); }
+
         private void CriarEstilos()
         {
             // Replaces the 11 px font set in InitializeComponent with the system default before
@@ -341,7 +352,7 @@ namespace GestorMedidasCoaccao
             // The array is indexed by casting an alert type to int, so every type used must fall
             // within the four slots. Both red types share one style instance.
             EstiloLinhas[(int)Alertas.Tipo.Vermelho] = estiloVermelho;
-            EstiloLinhas[(int)Alertas.Tipo.VermelhoPorConfirmar] = estiloVermelho;
+            EstiloLinhas[(int)Alertas.Tipo.Expirado] = estiloVermelho;
             EstiloLinhas[(int)Alertas.Tipo.Amarelo] = estiloAmarelo;
             // The Nenhum slot holds the grid default itself. RowPrePaint never assigns it; it
             // clears the row style instead.
@@ -1032,7 +1043,11 @@ namespace GestorMedidasCoaccao
                     this.selectorDeData.Format = DateTimePickerFormat.Custom;
                     this.selectorDeData.CustomFormat = Data.FormatoTexto;
                     this.selectorDeData.CloseUp += this.GridDatePicker_CloseUp;
-                    this.selectorDeData.TextChanged += this.GridDatePicker_OnTextChange;
+                    // ValueChanged is raised on every platform when a day is chosen or typed; Mono's
+                    // picker raises neither TextChanged nor CloseUp then, so it also goes away when it
+                    // loses the focus.
+                    this.selectorDeData.ValueChanged += this.GridDatePicker_OnTextChange;
+                    this.selectorDeData.Leave += (a, b) => this.selectorDeData.Visible = false;
                     this.selectorDeData.Visible = false;
                 }
                 // With cutOverflow true, the rectangle covers only the visible part of the cell.

@@ -95,7 +95,7 @@ namespace GestorMedidasCoaccao
           DataRow m = alertas.PrimeiraLinha(AlertasMedidas.Acto.Prisao, Alertas.Tipo.Vermelho);
           aviso += "A medida coactiva do processo " + m[1].ToString() + ", relativa ao arguido " + m[0].ToString() + ", termina em " + m[8].ToString() + ".";
         }
-        else aviso += vermelhas + " medidas coactivas terminam em menos de " + registos.DiasAlertaVermelho.ToString() + " dias.";
+        else aviso += vermelhas + " medidas coactivas terminam em menos de " + registos.DiasAlertaVermelho.DiasTotais().ToString() + " dias.";
       }
       int vermelhasrevisao = alertas.Contagem(AlertasMedidas.Acto.Revisao, Alertas.Tipo.Vermelho);
       if (vermelhasrevisao > 0)
@@ -107,7 +107,7 @@ namespace GestorMedidasCoaccao
           DataRow m = alertas.PrimeiraLinha(AlertasMedidas.Acto.Revisao, Alertas.Tipo.Vermelho);
           aviso += "A revisão da medida coactiva do processo " + m[1].ToString() + ", relativa ao arguido " + m[0].ToString() + ", termina em " + m[7].ToString() + ".";
         }
-        else aviso += vermelhasrevisao.ToString() + " medidas coactivas precisam de ser revistas em menos de " + registos.DiasAlertaVermelho.ToString() + " dias.";
+        else aviso += vermelhasrevisao.ToString() + " medidas coactivas precisam de ser revistas em menos de " + registos.DiasAlertaVermelho.DiasTotais().ToString() + " dias.";
       }
       int amarelas = alertas.Contagem(AlertasMedidas.Acto.Prisao, Alertas.Tipo.Amarelo);
       if (amarelas > 0)
@@ -115,13 +115,13 @@ namespace GestorMedidasCoaccao
         if (aviso != "") aviso += "\n";
         // A yellow entry gives only a count with a singular or plural noun. For example, 2 rows
         // with a 10-day window give "A medida coactiva de 2 processos expira em menos de 10 dias."
-        aviso += "A medida coactiva de " + amarelas.ToString() + (amarelas > 1 ? " processos " : " processo ") + "expira em menos de " + registos.DiasAlertaAmarelo.ToString() + " dias.";
+        aviso += "A medida coactiva de " + amarelas.ToString() + (amarelas > 1 ? " processos " : " processo ") + "expira em menos de " + registos.DiasAlertaAmarelo.DiasTotais().ToString() + " dias.";
       }
       int amarelasrevisao = alertas.Contagem(AlertasMedidas.Acto.Revisao, Alertas.Tipo.Amarelo);
       if (amarelasrevisao > 0)
       {
         if (aviso != "") aviso += "\n";
-        aviso += "A medida coactiva de " + amarelasrevisao.ToString() + (amarelasrevisao > 1 ? " processos " : " processo ") + "tem que ser revista em menos de " + registos.DiasAlertaAmarelo.ToString() + " dias.";
+        aviso += "A medida coactiva de " + amarelasrevisao.ToString() + (amarelasrevisao > 1 ? " processos " : " processo ") + "tem que ser revista em menos de " + registos.DiasAlertaAmarelo.DiasTotais().ToString() + " dias.";
       }
       return aviso;
     }
@@ -141,7 +141,7 @@ namespace GestorMedidasCoaccao
       if (contpr > 0) dica += contpr.ToString() + (contpr == 1 ? " medida " : " medidas ") + (contrev > 0 ? "e " : "");
       if (contrev > 0) dica += contrev.ToString() + (contrev == 1 ? " revisão " : " revisões ");
       if (tipo == Alertas.Tipo.Expirado) dica += ((contpr + contrev) == 1 ? "já se encontra expirada!" : "já se encontram expiradas!");
-      else dica += ((contpr + contrev) == 1 ? "expira" : "expiram") + " nos próximos " + (tipo == Alertas.Tipo.Vermelho ? registos.DiasAlertaVermelho.ToString() : registos.DiasAlertaAmarelo.ToString()) + " dias";
+      else dica += ((contpr + contrev) == 1 ? "expira" : "expiram") + " nos próximos " + (tipo == Alertas.Tipo.Vermelho ? registos.DiasAlertaVermelho.DiasTotais().ToString() : registos.DiasAlertaAmarelo.DiasTotais().ToString()) + " dias";
       return dica;
     }
   }
@@ -199,7 +199,7 @@ namespace GestorMedidasCoaccao
           DataRow m = registos.Alertas.PrimeiraLinha(Alertas.Tipo.Vermelho);
           aviso += "A libertação de " + m[0].ToString() + ", do processo " + m[1].ToString() + ", está marcada para " + m[3].ToString() + ".";
         }
-        else aviso += vermelhas + " libertações estão marcadas para menos de " + registos.DiasAlertaVermelho.ToString() + " dias.";
+        else aviso += vermelhas + " libertações estão marcadas para menos de " + registos.DiasAlertaVermelho.DiasTotais().ToString() + " dias.";
       }
       int amarelas = registos.Alertas.Contagem(Alertas.Tipo.Amarelo);
       if (amarelas > 0)
@@ -207,7 +207,7 @@ namespace GestorMedidasCoaccao
         if (aviso != "") aviso += "\n";
         // For example, 3 yellow rows with a 20-day window give "A libertação de 3 presos
         // aproxima-se: menos de 20 dias."
-        aviso += "A libertação de " + amarelas.ToString() + (amarelas > 1 ? " presos " : " preso ") + "aproxima-se: menos de " + registos.DiasAlertaAmarelo.ToString() + " dias.";
+        aviso += "A libertação de " + amarelas.ToString() + (amarelas > 1 ? " presos " : " preso ") + "aproxima-se: menos de " + registos.DiasAlertaAmarelo.DiasTotais().ToString() + " dias.";
       }
       return aviso;
     }
@@ -221,7 +221,7 @@ namespace GestorMedidasCoaccao
       // marcada para menos de 8 dias".
       string dica = cont.ToString() + (cont == 1 ? " preso " : " presos ") + (cont == 1 ? "tem" : "têm") + " a libertação ";
       if (tipo == Alertas.Tipo.Expirado) dica += "ultrapassada!";
-      else dica += "marcada para menos de " + (tipo == Alertas.Tipo.Vermelho ? registos.DiasAlertaVermelho.ToString() : registos.DiasAlertaAmarelo.ToString()) + " dias";
+      else dica += "marcada para menos de " + (tipo == Alertas.Tipo.Vermelho ? registos.DiasAlertaVermelho.DiasTotais().ToString() : registos.DiasAlertaAmarelo.DiasTotais().ToString()) + " dias";
       return dica;
     }
   }

@@ -7,14 +7,9 @@
  * were only deleted.
  */
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Linq;
-using System.IO;
-using System.Text;
-using CSVParser;
 
 namespace GestorMedidasCoaccao
 {
@@ -74,74 +69,14 @@ namespace GestorMedidasCoaccao
 
     protected override bool CarregarDeFicheiro()
     {
-      try
-      {
-        Reader leitor = new Reader();
-        string texto = System.IO.File.ReadAllText(FicheiroCSV);
-        int[] mapa = null;
-        List<object[]> linhas = new List<object[]>();
-        int contador = 0;
-        foreach (string[] campos in leitor.Read(texto))
-        {
-          // The first record is the header and decides which file column feeds each table column.
-          // A header that contains none of the known names aborts the load.
-          if (contador == 0)
-          {
-            mapa = MapearColunas(campos);
-            if (mapa == null) return ProtegerFalha();
-            contador++; continue;
-          }
-          // Empty records are skipped without producing a row.
-          if (campos.Length == 0) { contador++; continue; }
-          // An unmapped column or a record shorter than the header yields empty text through
-          // Campo.
-          linhas.Add(new object[] {
-            Campo(campos, mapa[(int)Indices.Arguido]),
-            Campo(campos, mapa[(int)Indices.Processo]),
-            Campo(campos, mapa[(int)Indices.Juizo]),
-            NovoData(Campo(campos, mapa[(int)Indices.DataLibertacao])),
-            LerVerificacao(Campo(campos, mapa[(int)Indices.MandadosEmitidos]))
-          });
-          contador++;
-        }
-        // Rows are added only after the whole file has been parsed. AcceptChanges then marks them
-        // unchanged, so a save right after loading writes nothing.
-        foreach (object[] l in linhas) Tabela.Rows.Add(l);
-        Tabela.AcceptChanges();
-        LinhasRemovidas = false;
-        return true;
-      }
-      catch (Exception) { return ProtegerFalha(); }
-    }
-
-    int[] MapearColunas(string[] cabecalho)
-    {
-      // Every slot starts at -1. The map is rejected only when no expected name appears at all.
-      // For example, a header of {"Processo","Y"} maps Processo to 0, leaves the other slots at
-      // -1, and is still accepted.
-      int[] mapa = new int[Quantidade];
-      bool encontrou = false;
-      for (int i = 0; i < Quantidade; i++)
-      {
-        mapa[i] = -1;
-        if (cabecalho == null) continue;
-        foreach (string nome in nomesNoFicheiro[i])
-        {
-          // Array.IndexOf compares whole strings exactly, so a name that differs only in case or
-          // surrounding spaces does not match.
-          int idx = Array.IndexOf(cabecalho, nome);
-          if (idx != -1) { mapa[i] = idx; encontrou = true; break; }
-        }
-      }
-      return encontrou ? mapa : null;
-    }
-
-    string Campo(string[] linha, int indice)
-    {
-      // A negative index means the column is unmapped, and an index past the end means the record
-      // is shorter than the header.
-      if (indice < 0 || indice >= linha.Length) return "";
-      return linha[indice];
+      // An unmapped column or a record shorter than the header yields empty text through Campo.
+      return CarregarCSV(nomesNoFicheiro, (campos, mapa) => new object[] {
+        Campo(campos, mapa[(int)Indices.Arguido]),
+        Campo(campos, mapa[(int)Indices.Processo]),
+        Campo(campos, mapa[(int)Indices.Juizo]),
+        NovoData(Campo(campos, mapa[(int)Indices.DataLibertacao])),
+        LerVerificacao(Campo(campos, mapa[(int)Indices.MandadosEmitidos]))
+      });
     }
 
     Data NovoData(string texto) { return new Data(texto, Data.Formato.Longo); }
@@ -159,57 +94,9 @@ namespace GestorMedidasCoaccao
           || texto == "1";
     }
 
-    static string TextoDaCelula(object celula)
-    {
-      // o "visto" é exportado como texto reconhecível na leitura
-      if (celula is bool) return ((bool)celula) ? "Visto" : "";
-      // Any cell that is not a bool is written with ToString, so a DBNull cell becomes empty text.
-      return celula.ToString();
-    }
-
     public override bool GuardarEmFicheiro() { return GuardarTabela(Tabela, FicheiroCSV); }
 
-    public override bool GuardarTabela(DataTable tabela, string ficheiro)
-    {
-      try
-      {
-        // A table with no columns, or with no pending changes and no removed rows, is not written,
-        // so a false result can also mean there was nothing to save.
-        if (tabela.Columns.Count == 0) return false;
-        if (tabela.GetChanges() == null && !LinhasRemovidas) return false;
-
-        // Filter and sort are changed on a copy, which leaves the caller's table and its view
-        // untouched.
-        DataTable t = tabela.Copy();
-        t.DefaultView.RowFilter = null;
-        string chaveLibertacao = NomeChaveOrdenacao((int)Indices.DataLibertacao);
-        // ordem das colunas continua a mesma, exceto para as colunas temporárias de ordenação que são removidas no fim
-        string[] nomeColunas = t.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(n => n != chaveLibertacao && !ChavesData.Contains(n)).ToArray();
-        // Sorting uses the hidden key column when it exists and otherwise falls back to the
-        // visible release-date column.
-        if (t.Columns.Contains(chaveLibertacao)) t.DefaultView.Sort = "[" + chaveLibertacao + "] ASC";
-        else t.DefaultView.Sort = "[" + t.Columns[(int)Indices.DataLibertacao].ColumnName + "] ASC";
-        // DefaultView.ToTable cria uma tabela já ordenada e sem as colunas extra de ordenação, com as colunas na ordem indicada e as linhas da view atual
-        DataTable vencimentos = t.DefaultView.ToTable(false, nomeColunas);
-        Writer escritor = new Writer();
-        // The header row repeats the table's column names, which are the first accepted names in
-        // nomesNoFicheiro, so the next load can map them.
-        escritor.AddRow(vencimentos.Columns.Cast<DataColumn>().Select(x => x.ColumnName).ToArray());
-        foreach (DataRow linha in vencimentos.Rows)
-        {
-          escritor.AddRow(Array.ConvertAll(linha.ItemArray, TextoDaCelula));
-        }
-        string texto = escritor.Write();
-        // The file is written as UTF-8 with a byte-order mark.
-        System.IO.File.WriteAllText(ficheiro, texto, new UTF8Encoding(true));
-        // Changes are accepted on the original only after a successful write, so a second save
-        // straight afterwards returns false.
-        tabela.AcceptChanges();
-        LinhasRemovidas = false;
-        return true;
-      }
-      catch (Exception) { return false; }
-    }
+    public override bool GuardarTabela(DataTable tabela, string ficheiro) { return GuardarCSV(tabela, ficheiro, (int)Indices.DataLibertacao); }
 
     public override void FormatarCelulaData(DataGridView tabela, DataGridViewCellFormattingEventArgs e, DataGridViewCellStyle estiloOriginalColuna)
     {

@@ -5,12 +5,16 @@
  * columns with proportional widths, alert-column numbering and the index lookup helpers. A static
  * registry of active tables lets all tables be saved, recalculated or asked for their worst alert
  * together. Inicializar must run after construction, and for each date column a hidden DateTime
- * key column is kept in step through a RowChanged handler so rows can be ordered by date.
+ * key column is kept in step through a RowChanged handler so rows can be ordered by date. The CSV
+ * reading and writing that the subclasses share lives here too.
  */
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using System.Text;
 using System.Windows.Forms;
+using CSVParser;
 
 namespace GestorMedidasCoaccao {
     public abstract class TabelaRegistos {
@@ -432,10 +436,10 @@ namespace GestorMedidasCoaccao {
                     if (Coluna.EData(destino.colunas[col].tipo)) {
                         Data atual = nova[col] as Data;
                         if (atual == null || atual.Nulo) {
-                            // DataLonga columns get LongaHora; every other date type gets Curta.
+                            // DataLonga columns get Longo; every other date type gets Curto.
                             Data.Formato fmt = destino.colunas[col].tipo == Coluna.Tipo.DataLonga
-                                ? Data.Formato.LongaHora
-                                : Data.Formato.Curta;
+                                ? Data.Formato.Longo
+                                : Data.Formato.Curto;
                             nova[col] = new Data(DateTime.Today, fmt);
                         }
                     }
@@ -447,6 +451,121 @@ namespace GestorMedidasCoaccao {
             Remover(linhas);
             destino.RecomputarChavesData();
             return transitados;
+        }
+
+        /// <summary>
+        /// Reads FicheiroCSV for CarregarDeFicheiro: criarLinha turns each record after the header
+        /// into a row's values, given the map from table columns to file columns.
+        /// </summary>
+        protected bool CarregarCSV(string[][] nomesNoFicheiro, Func<string[], int[], object[]> criarLinha) {
+            try {
+                Reader leitor = new Reader();
+                string texto = System.IO.File.ReadAllText(FicheiroCSV);
+                int[] mapa = null;
+                List<object[]> linhas = new List<object[]>();
+                int contador = 0;
+                foreach (string[] campos in leitor.Read(texto)) {
+                    // The first record is the header and decides which file column feeds each table column.
+                    // A header that contains none of the known names aborts the load.
+                    if (contador == 0) {
+                        mapa = MapearColunas(nomesNoFicheiro, campos);
+                        if (mapa == null) return ProtegerFalha();
+                        contador++; continue;
+                    }
+                    // Empty records are skipped without producing a row.
+                    if (campos.Length == 0) { contador++; continue; }
+                    linhas.Add(criarLinha(campos, mapa));
+                    contador++;
+                }
+                // Rows are added only after the whole file has been parsed. AcceptChanges then marks them
+                // unchanged, so a save right after loading writes nothing.
+                foreach (object[] l in linhas) Tabela.Rows.Add(l);
+                Tabela.AcceptChanges();
+                LinhasRemovidas = false;
+                return true;
+            }
+            catch (Exception) { return ProtegerFalha(); }
+        }
+
+        /// <summary>
+        /// nomesNoFicheiro holds the accepted header names of each column, in column order; the
+        /// first name found wins.
+        /// </summary>
+        private int[] MapearColunas(string[][] nomesNoFicheiro, string[] cabecalho) {
+            // Every slot starts at -1. The map is rejected only when no expected name appears at all.
+            // For example, a header of {"Processo","Y"} maps Processo to 0, leaves the other slots at
+            // -1, and is still accepted.
+            int[] mapa = new int[Quantidade];
+            bool encontrou = false;
+            for (int i = 0; i < Quantidade; i++) {
+                mapa[i] = -1;
+                if (cabecalho == null) continue;
+                foreach (string nome in nomesNoFicheiro[i]) {
+                    // Array.IndexOf compares whole strings exactly, so a name that differs only in case or
+                    // surrounding spaces does not match.
+                    int idx = Array.IndexOf(cabecalho, nome);
+                    if (idx != -1) { mapa[i] = idx; encontrou = true; break; }
+                }
+            }
+            return encontrou ? mapa : null;
+        }
+
+        protected static string Campo(string[] linha, int indice) {
+            // A negative index means the column is unmapped, and an index past the end means the record
+            // is shorter than the header.
+            if (indice < 0 || indice >= linha.Length) return "";
+            return linha[indice];
+        }
+
+        static string TextoDaCelula(object celula) {
+            // o "visto" é exportado como texto reconhecível na leitura
+            if (celula is bool) return ((bool)celula) ? "Visto" : "";
+            // Any cell that is not a bool is written with ToString, so a DBNull cell becomes empty text.
+            return celula.ToString();
+        }
+
+        /// <summary>
+        /// Writes tabela to ficheiro for GuardarTabela, with its rows sorted by the date column at
+        /// indiceOrdenacao.
+        /// </summary>
+        protected bool GuardarCSV(DataTable tabela, string ficheiro, int indiceOrdenacao) {
+            try {
+                // A table with no columns, or with no pending changes and no removed rows, is not written,
+                // so a false result can also mean there was nothing to save.
+                if (tabela.Columns.Count == 0) return false;
+                if (tabela.GetChanges() == null && !LinhasRemovidas) return false;
+
+                // Filter and sort are changed on a copy, which leaves the caller's table and its view
+                // untouched.
+                DataTable t = tabela.Copy();
+                t.DefaultView.RowFilter = null;
+                string chaveOrdenacao = NomeChaveOrdenacao(indiceOrdenacao);
+                // ordem das colunas continua a mesma, exceto para as colunas temporárias de ordenação que são removidas no fim
+                string[] nomeColunas = t.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(n => n != chaveOrdenacao && !ChavesData.Contains(n)).ToArray();
+                // Sorting uses the hidden key column when it exists and otherwise falls back to the
+                // visible date column.
+                if (t.Columns.Contains(chaveOrdenacao)) t.DefaultView.Sort = "[" + chaveOrdenacao + "] ASC";
+                else t.DefaultView.Sort = "[" + t.Columns[indiceOrdenacao].ColumnName + "] ASC";
+                // DefaultView.ToTable cria uma tabela já ordenada e sem as colunas extra de ordenação, com as colunas na ordem indicada e as linhas da view atual
+                DataTable vencimentos = t.DefaultView.ToTable(false, nomeColunas);
+                Writer escritor = new Writer();
+                // The header row repeats the table's column names, which are the first accepted names in
+                // nomesNoFicheiro, so the next load can map them.
+                escritor.AddRow(vencimentos.Columns.Cast<DataColumn>().Select(x => x.ColumnName).ToArray());
+                foreach (DataRow linha in vencimentos.Rows) {
+                    escritor.AddRow(Array.ConvertAll(linha.ItemArray, TextoDaCelula));
+                }
+                string texto = escritor.Write();
+                // The file is written as UTF-8 with a byte-order mark.
+                System.IO.File.WriteAllText(ficheiro, texto, new UTF8Encoding(true));
+                // Changes are accepted on the original only after a successful write, so a second save
+                // straight afterwards returns false. An export writes another table, so the register's
+                // removed rows are still to be saved.
+                tabela.AcceptChanges();
+                if (tabela == Tabela) LinhasRemovidas = false;
+                return true;
+            }
+            catch (Exception) { return false; }
         }
 
         /// <summary>

@@ -1,0 +1,193 @@
+/*
+ * Tests of the main window as Main opens it after the set-up: one tab per register with the grid
+ * filling it, the count under the grid, the alert colours of rows and tabs, the date picker over
+ * a date cell, sorting by a date column's header, the tray's text and balloon, and closing, which
+ * saves every register or hides the window in the tray.
+ */
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace GestorMedidasCoaccao.Testes
+{
+    public class JanelaPrincipalTests
+    {
+        [Fact]
+        public void AbreUmSeparadorPorRegistoComAGrelhaAOcupaLo()
+        {
+            Ambiente.Preparar();
+            using (JanelaPrincipal janela = new JanelaPrincipal())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                TabControl separadores = Ambiente.Controlo<TabControl>(janela, "separadores");
+                DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
+                Assert.Equal(new[] { "Medidas de Coacção", "Presos" }, separadores.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Same(separadores.TabPages[0], grelha.Parent);
+                Assert.True(grelha.Width > separadores.Width * 9 / 10);
+                Assert.True(grelha.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width) >= grelha.Width - 2);
+
+                // mudar de separador leva a grelha e liga-a ao outro registo
+                separadores.SelectedIndex = 1;
+                Ambiente.Esperar();
+                Assert.Same(separadores.TabPages[1], grelha.Parent);
+                Assert.Same(Ambiente.Presos.Tabela, grelha.DataSource);
+                Assert.Equal("Mandados Emitidos", grelha.Columns[4].Name);
+            }
+        }
+
+        [Fact]
+        public void AContagemSegueAsLinhasAoAdicionarEAoFiltrar()
+        {
+            Ambiente.Preparar(medidas: "Arguido,Processo\nAna,1/26\nRui,2/26\n");
+            using (JanelaPrincipal janela = new JanelaPrincipal())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                Label contagem = Ambiente.Controlo<Label>(janela, "legendaContagem");
+                DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
+                Assert.Equal("2 medidas coactivas", contagem.Text);
+
+                Ambiente.Controlo<Button>(janela, "adicionar").PerformClick();
+                Ambiente.Esperar();
+                Assert.Equal("3 medidas coactivas", contagem.Text);
+                Assert.Equal(new Point(0, 2), grelha.CurrentCellAddress);
+                Assert.True(grelha.IsCurrentCellInEditMode);
+
+                // o filtro aplica-se a todos os registos
+                TextBox filtro = Ambiente.Controlo<TextBox>(janela, "filtro");
+                filtro.Focus();
+                filtro.Text = "Rui";
+                Ambiente.Esperar();
+                Assert.Equal("1 resultado", contagem.Text);
+                Assert.Equal("Rui", grelha.Rows[0].Cells[0].Value);
+                Assert.Contains("LIKE '%Rui%'", Ambiente.Presos.Tabela.DefaultView.RowFilter);
+
+                Ambiente.Controlo<Button>(janela, "limparFiltro").PerformClick();
+                Ambiente.Esperar();
+                Assert.Equal("3 medidas coactivas", contagem.Text);
+            }
+        }
+
+        [Fact]
+        public void UmaLinhaExpiradaFicaVermelhaEOSeparadorDoSeuRegistoTambem()
+        {
+            Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20," + Ambiente.Dia(-3) + "\nRui,3/20," + Ambiente.Dia(0, 6) + "\n");
+            using (JanelaPrincipal janela = new JanelaPrincipal())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                SeparadoresPlanos separadores = Ambiente.Controlo<SeparadoresPlanos>(janela, "separadores");
+                Rectangle aba = separadores.GetTabRect(1);
+                using (Bitmap imagem = new Bitmap(separadores.Width, separadores.Height))
+                {
+                    separadores.DrawToBitmap(imagem, new Rectangle(Point.Empty, separadores.Size));
+                    Assert.Equal(Color.Red.ToArgb(), imagem.GetPixel(aba.X + 3, aba.Y + aba.Height / 2).ToArgb());
+                }
+
+                separadores.SelectedIndex = 1;
+                Ambiente.Esperar();
+                DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
+                using (Bitmap imagem = new Bitmap(grelha.Width, grelha.Height))
+                    grelha.DrawToBitmap(imagem, new Rectangle(Point.Empty, grelha.Size));
+                Assert.Equal(Color.Red, grelha.Rows[0].DefaultCellStyle.BackColor);
+                Assert.NotEqual(Color.Red, grelha.Rows[1].DefaultCellStyle.BackColor);
+            }
+        }
+
+        [Fact]
+        public void ODiaEscolhidoNoSelectorVaiParaACelulaERecalculaALinha()
+        {
+            Ambiente.Preparar(medidas: "Arguido,Processo,Fase,Data Aplicação\nAna,1/26,Julgamento,01/02/2026\n");
+            using (JanelaPrincipal janela = new JanelaPrincipal())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
+                grelha.CurrentCell = grelha[(int)TabelaMedidas.Indices.DataAplicacao, 0];
+                grelha.BeginEdit(true);
+                DateTimePicker selector = grelha.Controls.OfType<DateTimePicker>().Single();
+                Assert.Equal(new DateTime(2026, 2, 1), selector.Value);
+
+                selector.Value = new DateTime(2026, 3, 10);
+                Assert.Equal("10/03/2026", grelha.CurrentCell.Value.ToString());
+                Assert.Equal("Seg, 10/05/2027", grelha[(int)TabelaMedidas.Indices.Extincao, 0].Value.ToString());
+                Assert.Equal("Qua, 10/06/2026 (Feriado)", grelha[(int)TabelaMedidas.Indices.ProximaRevisao, 0].Value.ToString());
+
+                // a última revisão não pode ser anterior à aplicação
+                grelha.CurrentCell = grelha[(int)TabelaMedidas.Indices.UltimaRevisao, 0];
+                grelha.BeginEdit(true);
+                Assert.Equal(new DateTime(2026, 3, 10), selector.MinDate);
+            }
+        }
+
+        [Fact]
+        public void OCabecalhoDeUmaDataOrdenaPeloDiaEInverteNoSegundoClique()
+        {
+            Ambiente.Preparar(presos: "Arguido,Data Libertação\nA,10/01/2027\nB,01/12/2026\nC,05/03/2027\n");
+            using (JanelaPrincipal janela = new JanelaPrincipal())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                Ambiente.Controlo<TabControl>(janela, "separadores").SelectedIndex = 1;
+                Ambiente.Esperar();
+                DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
+                MethodInfo cliqueNoCabecalho = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                object[] clique = { new DataGridViewCellMouseEventArgs((int)TabelaPresos.Indices.DataLibertacao, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) };
+
+                cliqueNoCabecalho.Invoke(grelha, clique);
+                Ambiente.Esperar();
+                Assert.Equal("BAC", string.Concat(grelha.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value)));
+                cliqueNoCabecalho.Invoke(grelha, clique);
+                Ambiente.Esperar();
+                Assert.Equal("CAB", string.Concat(grelha.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value)));
+            }
+        }
+
+        [Fact]
+        public void ABandejaMostraOPiorAlertaEOQueEstaEmAlerta()
+        {
+            Ambiente.Preparar(medidas: "Arguido,Processo,Fase,Data Aplicação,Última Revisão\nAna,1/26,Inquérito," + Ambiente.Dia(10, -4) + "," + Ambiente.Dia(0) + "\n",
+                presos: "Arguido,Processo,Data Libertação\nEva,2/20," + Ambiente.Dia(-3) + "\n");
+            Ambiente.Medidas.DiasAlertaAmarelo = new Prazo(20);
+            TabelaRegistos.RecalcularTodas();
+            using (NotifyIcon icone = new NotifyIcon())
+            {
+                Bandeja.Iniciar(icone);
+                // o texto da bandeja tem no máximo 63 caracteres
+                Assert.Equal("1 medida expira nos próximos 20 dias; 1 preso tem a libertaç...", icone.Text);
+                Assert.Same(Icones.Obter(Alertas.Tipo.Expirado), icone.Icon);
+                Assert.Equal(ToolTipIcon.Warning, icone.BalloonTipIcon);
+                Assert.Equal("A medida coactiva de 1 processo expira em menos de 20 dias.", icone.BalloonTipText.Split('\n')[0]);
+                Assert.StartsWith("A libertação de Eva, do processo 2/20, estava marcada para ", icone.BalloonTipText.Split('\n')[1]);
+            }
+        }
+
+        [Fact]
+        public void FecharEscondeNaBandejaOuGuardaTodosOsRegistos()
+        {
+            Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20,01/02/2027\n", opcoes: v => v.fecharParaBandeja = true);
+            JanelaPrincipal janela = new JanelaPrincipal();
+            janela.Show();
+            Ambiente.Esperar();
+            Ambiente.Presos.Tabela.Rows[0]["Processo"] = "9/20";
+
+            janela.Close();
+            Ambiente.Esperar();
+            Assert.False(janela.IsDisposed);
+            Assert.False(janela.Visible);
+            Assert.DoesNotContain("9/20", File.ReadAllText("presos.csv"));
+
+            Ambiente.Definir(fecharParaBandeja: false);
+            janela.Close();
+            Ambiente.Esperar();
+            Assert.True(janela.IsDisposed);
+            Assert.Contains("9/20", File.ReadAllText("presos.csv"));
+        }
+    }
+}
