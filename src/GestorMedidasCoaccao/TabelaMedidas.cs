@@ -93,7 +93,12 @@ namespace GestorMedidasCoaccao
       {
         object[] valores = new object[Quantidade];
         for (int i = 0; i < Quantidade; i++)
-          valores[i] = EData(i) ? new Data(Campo(campos, mapa[i]), DataVazia(i).formato) : (object)Campo(campos, mapa[i]);
+        {
+          string texto = Campo(campos, mapa[i]);
+          // uma escolha vazia fica sem valor, como numa linha nova (o texto vazio não está na lista)
+          if (EData(i)) valores[i] = new Data(texto, DataVazia(i).formato);
+          else if (texto != "" || !MultiplosValores(i)) valores[i] = texto;
+        }
         return valores;
       });
     }

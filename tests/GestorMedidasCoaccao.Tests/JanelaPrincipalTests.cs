@@ -1,8 +1,8 @@
 /*
  * Tests of the main window as Main opens it after the set-up: one tab per register with the grid
  * filling it, the count under the grid, the alert colours of rows and tabs, the date picker over
- * a date cell, sorting by a date column's header, the tray's text and balloon, and closing, which
- * saves every register or hides the window in the tray.
+ * a date cell, sorting by a date column's header, the tray's text and balloon, the five-minute
+ * timer, and closing, which saves every register or hides the window in the tray.
  */
 using System;
 using System.Data;
@@ -165,6 +165,27 @@ namespace GestorMedidasCoaccao.Testes
                 Assert.Equal(ToolTipIcon.Warning, icone.BalloonTipIcon);
                 Assert.Equal("A medida coactiva de 1 processo expira em menos de 20 dias.", icone.BalloonTipText.Split('\n')[0]);
                 Assert.StartsWith("A libertação de Eva, do processo 2/20, estava marcada para ", icone.BalloonTipText.Split('\n')[1]);
+            }
+        }
+
+        [Fact]
+        public void OTemporizadorGuardaTudoERecalculaOsAlertasNumDiaNovo()
+        {
+            Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20," + Ambiente.Dia(30) + "\n");
+            using (JanelaPrincipal janela = new JanelaPrincipal())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                DataRow eva = Ambiente.Presos.Tabela.Rows[0];
+                eva["Processo"] = "3/20";
+                ((Data)eva["Data Libertação"]).Dia = DateTime.Today.AddDays(-1);
+                Assert.Equal(Alertas.Tipo.Nenhum, Ambiente.Presos.Alertas.Actual());
+
+                // a última actualização foi ontem
+                typeof(JanelaPrincipal).GetField("UltimaActualiacao", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, DateTime.Now.AddDays(-1));
+                typeof(JanelaPrincipal).GetMethod("Temporizador", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new object[] { null, EventArgs.Empty });
+                Assert.Contains("Eva,3/20", File.ReadAllText("presos.csv"));
+                Assert.Equal(Alertas.Tipo.Expirado, Ambiente.Presos.Alertas.Actual());
             }
         }
 

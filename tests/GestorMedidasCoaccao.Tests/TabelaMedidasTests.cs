@@ -96,10 +96,14 @@ namespace GestorMedidasCoaccao.Testes
             linha["Última Revisão"] = new Data("20/03/2026");
             medidas.RecalcularLinha(linha);
             object[] antes = linha.ItemArray.Take(medidas.Quantidade).Select(c => c.ToString()).ToArray();
+            medidas.Adicionar();
 
             Assert.True(medidas.GuardarEmFicheiro());
             medidas.Recarregar();
-            Assert.Equal(antes, medidas.Tabela.Rows.Cast<DataRow>().Single().ItemArray.Take(medidas.Quantidade).Select(c => c.ToString()));
+            // a linha sem extinção vem primeiro, com as escolhas sem valor como numa linha nova
+            DataRow[] linhas = medidas.Tabela.Select();
+            Assert.True(linhas[0].IsNull("Medida") && linhas[0].IsNull("Fase"));
+            Assert.Equal(antes, linhas[1].ItemArray.Take(medidas.Quantidade).Select(c => c.ToString()));
             // carregada tal como foi guardada, não tem nada por guardar
             Assert.False(medidas.GuardarEmFicheiro());
         }
