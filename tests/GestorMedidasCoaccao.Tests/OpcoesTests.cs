@@ -1,13 +1,15 @@
 /*
  * Tests of the settings as Opcoes keeps them in opcoes.json through Json: every setting survives
  * a write and a read, a missing or mistyped value keeps its default, the two old files are merged,
- * and Definir (the Opções dialog's OK) reloads a register whose file changed, recalculates alerts
- * when their days change and writes nothing when nothing changed.
+ * the Opções dialog's OK saves what was changed in it, and Definir (which that OK calls) reloads a
+ * register whose file changed, recalculates alerts when their days change and writes nothing when
+ * nothing changed.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace GestorMedidasCoaccao.Testes
@@ -69,6 +71,27 @@ namespace GestorMedidasCoaccao.Testes
             Assert.Equal(6, valores.bandejaHorasAlerta);
             Assert.Equal(new[] { "13/06", "24/06", "25/12" }, Feriados(valores));
             Assert.Equal(new object[] { "velho-m.csv", 12, 4, "velho-p.csv", 30, 9 }, valores.porProduto.SelectMany(p => new object[] { p.ficheiroCSV, p.diasAlertaAmarelo, p.diasAlertaVermelho }));
+        }
+
+        [Fact]
+        public void OOkDoDialogoDeOpcoesGuardaOQueNeleSeMudou()
+        {
+            Ambiente.Preparar();
+            File.Delete("opcoes.json");
+            using (JanelaOpcoes janela = new JanelaOpcoes())
+            {
+                janela.Show();
+                Ambiente.Esperar();
+                Assert.Equal("presos.csv", Ambiente.Controlo<TextBox>(janela, "textoFicheiroPresos").Text);
+                Ambiente.Controlo<NumericUpDown>(janela, "numeroAlertaAmareloPresos").Value = 30;
+                Ambiente.Controlo<CheckBox>(janela, "checkFecharParaBandeja").Checked = false;
+                Ambiente.Controlo<Button>(janela, "botaoOK").PerformClick();
+                Assert.Equal(DialogResult.OK, janela.DialogResult);
+            }
+            Dictionary<string, object> dados = Json.Ler(File.ReadAllText("opcoes.json"));
+            Assert.Equal(false, dados["FecharParaBandeja"]);
+            Assert.Equal(30L, ((Dictionary<string, object>)dados["presos"])["DiasAlertaAmarelo"]);
+            Assert.Equal(30, Ambiente.Presos.DiasAlertaAmarelo.DiasTotais());
         }
 
         [Fact]
