@@ -46,8 +46,8 @@ namespace GestorMedidasCoaccao
       PrepararOrdenacaoPorData();
     }
 
-    // data vazia no formato da coluna: curto nas datas, longo nas datas longas
-    Data DataVazia(int indice) { return new Data(colunas[indice].tipo == Coluna.Tipo.DataLonga ? Data.Formato.Longo : Data.Formato.Curto); }
+    // data vazia no formato da coluna
+    Data DataVazia(int indice) { return new Data(FormatoData(indice)); }
 
     public override void Adicionar()
     {
@@ -96,7 +96,7 @@ namespace GestorMedidasCoaccao
         {
           string texto = Campo(campos, mapa[i]);
           // uma escolha vazia fica sem valor, como numa linha nova (o texto vazio não está na lista)
-          if (EData(i)) valores[i] = new Data(texto, DataVazia(i).formato);
+          if (EData(i)) valores[i] = new Data(texto, FormatoData(i));
           else if (texto != "" || !MultiplosValores(i)) valores[i] = texto;
         }
         return valores;

@@ -269,6 +269,14 @@ namespace GestorMedidasCoaccao {
             return resultado.ToArray();
         }
 
+        /// <summary>
+        /// The form a date column's values take: DataLonga columns get Longo; every other date type
+        /// gets Curto.
+        /// </summary>
+        internal Data.Formato FormatoData(int indice) {
+            return colunas[indice].tipo == Coluna.Tipo.DataLonga ? Data.Formato.Longo : Data.Formato.Curto;
+        }
+
         public bool EData(int indice) {
             if (indice < 0 || indice >= colunas.Count)
                 return false;
@@ -436,11 +444,7 @@ namespace GestorMedidasCoaccao {
                     if (Coluna.EData(destino.colunas[col].tipo)) {
                         Data atual = nova[col] as Data;
                         if (atual == null || atual.Nulo) {
-                            // DataLonga columns get Longo; every other date type gets Curto.
-                            Data.Formato fmt = destino.colunas[col].tipo == Coluna.Tipo.DataLonga
-                                ? Data.Formato.Longo
-                                : Data.Formato.Curto;
-                            nova[col] = new Data(DateTime.Today, fmt);
+                            nova[col] = new Data(DateTime.Today, destino.FormatoData(col));
                         }
                     }
                 destino.RecalcularLinha(nova);
