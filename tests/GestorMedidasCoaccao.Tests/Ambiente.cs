@@ -73,6 +73,14 @@ namespace GestorMedidasCoaccao.Testes
             return (T)janela.Controls.Find(nome, true).Single();
         }
 
+        // mostra a janela e deixa-a desenhar-se
+        public static T Mostrar<T>(T janela) where T : Form
+        {
+            janela.Show();
+            Esperar();
+            return janela;
+        }
+
         public static void Esperar()
         {
             for (int i = 0; i < 5; i++)

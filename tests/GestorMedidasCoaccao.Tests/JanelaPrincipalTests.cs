@@ -21,10 +21,8 @@ namespace GestorMedidasCoaccao.Testes
         public void AbreUmSeparadorPorRegistoComAGrelhaAOcupaLo()
         {
             Ambiente.Preparar();
-            using (JanelaPrincipal janela = new JanelaPrincipal())
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 TabControl separadores = Ambiente.Controlo<TabControl>(janela, "separadores");
                 DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
                 Assert.Equal(new[] { "Medidas de Coacção", "Presos" }, separadores.TabPages.Cast<TabPage>().Select(p => p.Text));
@@ -45,10 +43,8 @@ namespace GestorMedidasCoaccao.Testes
         public void AContagemSegueAsLinhasAoAdicionarEAoFiltrar()
         {
             Ambiente.Preparar(medidas: "Arguido,Processo\nAna,1/26\nRui,2/26\n");
-            using (JanelaPrincipal janela = new JanelaPrincipal())
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 Label contagem = Ambiente.Controlo<Label>(janela, "legendaContagem");
                 DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
                 Assert.Equal("2 medidas coactivas", contagem.Text);
@@ -78,10 +74,8 @@ namespace GestorMedidasCoaccao.Testes
         public void UmaLinhaExpiradaFicaVermelhaEOSeparadorDoSeuRegistoTambem()
         {
             Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20," + Ambiente.Dia(-3) + "\nRui,3/20," + Ambiente.Dia(0, 6) + "\n");
-            using (JanelaPrincipal janela = new JanelaPrincipal())
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 SeparadoresPlanos separadores = Ambiente.Controlo<SeparadoresPlanos>(janela, "separadores");
                 Rectangle aba = separadores.GetTabRect(1);
                 using (Bitmap imagem = new Bitmap(separadores.Width, separadores.Height))
@@ -104,10 +98,8 @@ namespace GestorMedidasCoaccao.Testes
         public void ODiaEscolhidoNoSelectorVaiParaACelulaERecalculaALinha()
         {
             Ambiente.Preparar(medidas: "Arguido,Processo,Fase,Data Aplicação\nAna,1/26,Julgamento,01/02/2026\n");
-            using (JanelaPrincipal janela = new JanelaPrincipal())
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
                 grelha.CurrentCell = grelha[(int)TabelaMedidas.Indices.DataAplicacao, 0];
                 grelha.BeginEdit(true);
@@ -130,10 +122,8 @@ namespace GestorMedidasCoaccao.Testes
         public void OCabecalhoDeUmaDataOrdenaPeloDiaEInverteNoSegundoClique()
         {
             Ambiente.Preparar(presos: "Arguido,Data Libertação\nA,10/01/2027\nB,01/12/2026\nC,05/03/2027\n");
-            using (JanelaPrincipal janela = new JanelaPrincipal())
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 Ambiente.Controlo<TabControl>(janela, "separadores").SelectedIndex = 1;
                 Ambiente.Esperar();
                 DataGridView grelha = Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos");
@@ -172,10 +162,8 @@ namespace GestorMedidasCoaccao.Testes
         public void OTemporizadorGuardaTudoERecalculaOsAlertasNumDiaNovo()
         {
             Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20," + Ambiente.Dia(30) + "\n");
-            using (JanelaPrincipal janela = new JanelaPrincipal())
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 DataRow eva = Ambiente.Presos.Tabela.Rows[0];
                 eva["Processo"] = "3/20";
                 ((Data)eva["Data Libertação"]).Dia = DateTime.Today.AddDays(-1);
@@ -193,9 +181,7 @@ namespace GestorMedidasCoaccao.Testes
         public void FecharEscondeNaBandejaOuGuardaTodosOsRegistos()
         {
             Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20,01/02/2027\n", opcoes: v => v.fecharParaBandeja = true);
-            JanelaPrincipal janela = new JanelaPrincipal();
-            janela.Show();
-            Ambiente.Esperar();
+            JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal());
             Ambiente.Presos.Tabela.Rows[0]["Processo"] = "9/20";
 
             janela.Close();

@@ -78,10 +78,8 @@ namespace GestorMedidasCoaccao.Testes
         {
             Ambiente.Preparar();
             File.Delete("opcoes.json");
-            using (JanelaOpcoes janela = new JanelaOpcoes())
+            using (JanelaOpcoes janela = Ambiente.Mostrar(new JanelaOpcoes()))
             {
-                janela.Show();
-                Ambiente.Esperar();
                 Assert.Equal("presos.csv", Ambiente.Controlo<TextBox>(janela, "textoFicheiroPresos").Text);
                 Ambiente.Controlo<NumericUpDown>(janela, "numeroAlertaAmareloPresos").Value = 30;
                 Ambiente.Controlo<CheckBox>(janela, "checkFecharParaBandeja").Checked = false;
