@@ -832,8 +832,13 @@ namespace GestorMedidasCoaccao
 
         private void Opcoes_Click(object sender, EventArgs e)
         {
-            // The same options window opens from the button and from the tray menu.
-            Opcoes.MostrarJanela(this);
+            // The same options window opens from the button and from the tray menu. After OK the
+            // alerts and holidays may have changed, so the tabs and the grid are drawn again.
+            if (Opcoes.MostrarJanela(this))
+            {
+                this.separadores.Invalidate();
+                this.tabelaVisualRegistos.Refresh();
+            }
         }
 
         private void Sair_Click(object sender, EventArgs e)
@@ -864,8 +869,11 @@ namespace GestorMedidasCoaccao
 
         private void JanelaPrincipal_Fechado(object sender, FormClosedEventArgs e)
         {
-            // Saves every table whenever the form really closes.
+            // Saves every table whenever the form really closes, then removes the tray icon: Mono
+            // does not dispose the main form, and a tray icon left to its finalizer outlives the
+            // connection to the display.
             TabelaRegistos.GuardarTodas();
+            this.iconeBandeja.Dispose();
         }
 
         // temporizador a cada 5 minutos: guarda, e se mudou o dia (ou passaram mais de X horas desde a última actualização) recalcula os alertas e actualiza a bandeja e o cabeçalho

@@ -2,7 +2,8 @@
  * Tests of the main window as Main opens it after the set-up: one tab per register with the grid
  * filling it, the count under the grid, the alert colours of rows and tabs, the date picker over
  * a date cell, sorting by a date column's header, the tray's text and balloon, the five-minute
- * timer, and closing, which saves every register or hides the window in the tray.
+ * timer, and closing, which saves every register and removes the tray icon or hides the window
+ * in the tray.
  */
 using System;
 using System.Data;
@@ -183,17 +184,23 @@ namespace GestorMedidasCoaccao.Testes
             Ambiente.Preparar(presos: "Arguido,Processo,Data Libertação\nEva,2/20,01/02/2027\n", opcoes: v => v.fecharParaBandeja = true);
             JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal());
             Ambiente.Presos.Tabela.Rows[0]["Processo"] = "9/20";
+            // o Mono não liberta a janela de Application.Run: o ícone da bandeja tem de ir no próprio fecho
+            bool iconeLargado = false, iconeLargadoNoFecho = false;
+            ((NotifyIcon)typeof(JanelaPrincipal).GetField("iconeBandeja", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(janela)).Disposed += (s, e) => iconeLargado = true;
+            janela.FormClosed += (s, e) => iconeLargadoNoFecho = iconeLargado;
 
             janela.Close();
             Ambiente.Esperar();
             Assert.False(janela.IsDisposed);
             Assert.False(janela.Visible);
+            Assert.False(iconeLargado);
             Assert.DoesNotContain("9/20", File.ReadAllText("presos.csv"));
 
             Ambiente.Definir(fecharParaBandeja: false);
             janela.Close();
             Ambiente.Esperar();
             Assert.True(janela.IsDisposed);
+            Assert.True(iconeLargadoNoFecho);
             Assert.Contains("9/20", File.ReadAllText("presos.csv"));
         }
     }

@@ -1,9 +1,13 @@
 /*
  * Tests of the parts other code calls as their comments describe: Data's short and long forms
- * with the holidays, Prazo's periods, and CSVParser's Reader and Writer with a given Config.
+ * with the holidays, Prazo's periods, CSVParser's Reader and Writer with a given Config, and
+ * BotaoMenu's menu strip.
  */
 using System;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using CSVParser;
 using Xunit;
 
@@ -37,6 +41,28 @@ namespace GestorMedidasCoaccao.Testes
             Writer escritor = new Writer(pontoEVirgula);
             escritor.AddRow(new[] { "a;b", null, "c'd", "e,f" });
             Assert.Equal("'a;b';;'c''d';e,f\n", escritor.Write());
+        }
+
+        [Fact]
+        public void OBotaoMenuAbreOMenuPorBaixoSoComAFaixaDaDireita()
+        {
+            using (Form janela = new Form())
+            using (ContextMenuStrip menu = new ContextMenuStrip())
+            {
+                menu.Items.Add("Exportar");
+                BotaoMenu botao = new BotaoMenu { Menu = menu, Size = new Size(100, 30) };
+                janela.Controls.Add(botao);
+                Ambiente.Mostrar(janela);
+                MethodInfo premir = typeof(BotaoMenu).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                premir.Invoke(botao, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 70, 15, 0) });
+                Ambiente.Esperar();
+                Assert.False(menu.Visible);
+                premir.Invoke(botao, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 85, 15, 0) });
+                Ambiente.Esperar();
+                Assert.True(menu.Visible);
+                Assert.Equal(botao.PointToScreen(new Point(0, 30)), menu.Location);
+            }
         }
     }
 }
