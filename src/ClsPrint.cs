@@ -123,6 +123,17 @@ internal class ClsPrint
 
         int iTmpWidth = 0;
 
+        // On Mono, text on a printer page in Display units is not placed where the lines are, and
+        // text drawn into a rectangle does not show at all; in points scaled by 0.72 every unit
+        // is still 1/100 inch. Mono keeps the same Graphics from page to page, so the scale is set
+        // anew rather than added. A preview draws on a bitmap, where Display units already work.
+        if (Type.GetType("Mono.Runtime") != null && !_printDocument.PrintController.IsPreview)
+        {
+            e.Graphics.PageUnit = GraphicsUnit.Point;
+            e.Graphics.ResetTransform();
+            e.Graphics.ScaleTransform(0.72f, 0.72f);
+        }
+
         #region DefinePrintDocumentIfPageIsFirst
         if (bFirstPage)
         {
@@ -135,7 +146,7 @@ internal class ClsPrint
 
                 // Each column overwrites iHeaderHeight, so the value kept is the measured header
                 // text height of the last column plus 20 of padding.
-                iHeaderHeight = (int)e.Graphics.MeasureString(GridCol.HeaderText, GridCol.InheritedStyle.Font, iTmpWidth).Height + 20;
+                iHeaderHeight = (int)e.Graphics.MeasureString(GridCol.HeaderText, GridCol.InheritedStyle.Font ?? gw.DefaultCellStyle.Font, iTmpWidth).Height + 20;
 
                 arrColumnLefts.Add(iLeftMargin);
                 arrColumnWidths.Add(iTmpWidth);

@@ -2,12 +2,13 @@
  * Tests of the main window as Main opens it after the set-up: one tab per register with the grid
  * filling it, the count under the grid, the alert colours of rows and tabs, the date picker over
  * a date cell, sorting by a date column's header, the tray's text and balloon, the five-minute
- * timer, and closing, which saves every register and removes the tray icon or hides the window
- * in the tray.
+ * timer, printing the grid through ClsPrint, and closing, which saves every register and removes
+ * the tray icon or hides the window in the tray.
  */
 using System;
 using System.Data;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -176,6 +177,39 @@ namespace GestorMedidasCoaccao.Testes
                 Assert.Contains("Eva,3/20", File.ReadAllText("presos.csv"));
                 Assert.Equal(Alertas.Tipo.Expirado, Ambiente.Presos.Alertas.Actual());
             }
+        }
+
+        [Fact]
+        public void ImprimirDaUmaPaginaComOCabecalhoECadaLinhaDoRegisto()
+        {
+            Ambiente.Preparar(medidas: "Arguido,Processo\nAna,1/26\nRui,2/26\nEva,3/26\n");
+            using (JanelaPrincipal janela = Ambiente.Mostrar(new JanelaPrincipal()))
+            using (Bitmap pagina = new Bitmap(1169, 827))
+            using (Graphics grafico = Graphics.FromImage(pagina))
+            {
+                // como Imprimir... a junta; a página vai para uma imagem, como numa pré-visualização
+                Type impressao = typeof(JanelaPrincipal).Assembly.GetType("ClsPrint");
+                object imprimir = Activator.CreateInstance(impressao, Ambiente.Controlo<DataGridView>(janela, "tabelaVisualRegistos"), "Medidas de Coacção", "", "Total: 3 medidas coactivas");
+                PrintDocument documento = (PrintDocument)impressao.GetField("_printDocument", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(imprimir);
+                documento.PrintController = new PreviewPrintController();
+                grafico.Clear(Color.White);
+                // o que PrintDocument.Print faz, sem procurar a impressora, que o Mono exige instalada
+                PrintPageEventArgs argumentos = new PrintPageEventArgs(grafico, new Rectangle(50, 50, 1069, 727), new Rectangle(0, 0, 1169, 827), null);
+                typeof(PrintDocument).GetMethod("OnBeginPrint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(documento, new object[] { new PrintEventArgs() });
+                typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(documento, new object[] { argumentos });
+                Assert.False(argumentos.HasMorePages);
+                // o cabeçalho e as três linhas, cada um com o seu texto
+                Assert.Equal(new[] { true, true, true, true }, FaixasComTexto(pagina, 52));
+            }
+        }
+
+        // desce pela margem esquerda da tabela, onde cada traço horizontal abre o cabeçalho ou uma linha;
+        // uma faixa tem texto quando, a meia altura, há escuro onde não passa nenhum traço vertical
+        static bool[] FaixasComTexto(Bitmap pagina, int x)
+        {
+            Func<int, int, bool> escuro = (px, py) => pagina.GetPixel(px, py).GetBrightness() < 0.5f;
+            int[] tracos = Enumerable.Range(1, pagina.Height - 1).Where(y => escuro(x, y) && !escuro(x, y - 1)).ToArray();
+            return tracos.Zip(tracos.Skip(1), (cima, baixo) => Enumerable.Range(x, pagina.Width - x).Any(px => escuro(px, (cima + baixo) / 2) && !escuro(px, cima + 2))).ToArray();
         }
 
         [Fact]
