@@ -244,7 +244,7 @@ internal class ClsPrint
         {
             if (_rodape != "")
             {
-                var sz = e.Graphics.MeasureString(_rodape, celulaFont, e.MarginBounds.Width);
+                var sz = e.Graphics.MeasureString(_rodape, subTituloFont, e.MarginBounds.Width);
                 e.Graphics.DrawString(_rodape, subTituloFont, Brushes.Black, (e.MarginBounds.Width / 2) - (sz.Width / 2) + e.MarginBounds.Left, iTopMargin + 20);
             }
             e.HasMorePages = false;

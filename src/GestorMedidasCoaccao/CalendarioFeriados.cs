@@ -16,20 +16,20 @@ namespace GestorMedidasCoaccao
         Label legendaMes;
         static string[] MesesExtenso = new string[] { "Janeiro","Fevereiro","Março","Abril","Maio","Junho","Julho","Agosto","Setembro","Outubro","Novembro","Dezembro" };
         /// <summary>
-        /// Zero-based month shown by the label; 0 matches the initial "Janeiro".
+        /// Zero-based month shown by the label, starting at the month the calendar opens on.
         /// </summary>
         int mesActual;
         bool zonaTituloCalculada;
 
         public CalendarioFeriados()
         {
-            mesActual = 0;
+            mesActual = SelectionStart.Month - 1;
             legendaMes = new Label();
 
             legendaMes.BackColor = Color.White;
             legendaMes.Name = "legendaMes";
             legendaMes.TabIndex = 5;
-            legendaMes.Text = "Janeiro";
+            legendaMes.Text = MesesExtenso[mesActual];
             legendaMes.TextAlign = ContentAlignment.MiddleCenter;
             this.Controls.Add(legendaMes);
         }
@@ -51,7 +51,10 @@ namespace GestorMedidasCoaccao
             if (m.Msg == WinApi.Message.WM_PAINT)
             {
                 base.WndProc(ref m);
-                OnPaint(new PaintEventArgs(Graphics.FromHwnd(this.Handle), new Rectangle(0, 0, this.Width, this.Height)));
+                using (Graphics grafico = Graphics.FromHwnd(this.Handle))
+                {
+                    OnPaint(new PaintEventArgs(grafico, new Rectangle(0, 0, this.Width, this.Height)));
+                }
             }
             else if (m.Msg == WinApi.Message.WM_LBUTTONDOWN || m.Msg == WinApi.Message.WM_MOUSEMOVE)
             {

@@ -545,7 +545,6 @@ namespace GestorMedidasCoaccao
                         // Bitmap tem apenas 24bpp por isso temos de usar a conversão do formato HICON
                         // Esta conversão não suporta transparência no Linux mas também não expande os ícones para o dobro
                         BitmapsIcone[(int)iconeAlertaActual] = Bitmap.FromHicon(ico.Handle);
-                        return;
                     }
                     else
                     {
@@ -581,12 +580,13 @@ namespace GestorMedidasCoaccao
                             if (res)
                                 break;
                         }
-                        // After the scan the lock is released. The next line then picks the copy
-                        // of dst when partial alpha was found, and otherwise builds the bitmap
-                        // from the icon handle with Bitmap.FromHicon.
-                        bmp.UnlockBits(bData);
+                        // After the scan the next line picks the copy of dst when partial alpha
+                        // was found, and otherwise builds the bitmap from the icon handle with
+                        // Bitmap.FromHicon. dst wraps the locked pixels, so the lock is released
+                        // only after the copy.
                         // Se ícone dobrado então Bitmap devolve como é, caso contrário expande horizontalmente a imagem na conversão.
                         BitmapsIcone[(int)iconeAlertaActual] = res ? new Bitmap(dst) : Bitmap.FromHicon(ico.Handle);
+                        bmp.UnlockBits(bData);
                     }
                 }
             }

@@ -642,7 +642,8 @@ namespace GestorMedidasCoaccao
             {
                 // Clicking a column that is not a date column drops the date sort glyph and state;
                 // the grid handles that column's own sort mode.
-                coluna.HeaderCell.SortGlyphDirection = SortOrder.None;
+                if (this.colunaDataOrdenada != null)
+                    this.colunaDataOrdenada.HeaderCell.SortGlyphDirection = SortOrder.None;
                 this.colunaDataOrdenada = null;
                 this.ordemDataAtual = SortOrder.None;
                 return;
@@ -660,10 +661,12 @@ namespace GestorMedidasCoaccao
             // clicar na coluna já ordenada inverte a ordem; caso contrário começa por ordem crescente
             this.ordemDataAtual = (coluna == this.colunaDataOrdenada && coluna.HeaderCell.SortGlyphDirection == SortOrder.Ascending) ? SortOrder.Descending : SortOrder.Ascending;
             // The direction flips only when the same column is clicked again while ascending; any
-            // other click starts ascending. The glyph on a different previously sorted column is
-            // cleared.
+            // other click starts ascending. The glyph on a different previously sorted column, or
+            // on a column the grid sorted itself, is cleared.
             if (this.colunaDataOrdenada != null && this.colunaDataOrdenada != coluna)
                 this.colunaDataOrdenada.HeaderCell.SortGlyphDirection = SortOrder.None;
+            if (this.tabelaVisualRegistos.SortedColumn != null)
+                this.tabelaVisualRegistos.SortedColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
             this.colunaDataOrdenada = coluna;
             // For a key column named X this becomes "[X] ASC" or "[X] DESC". The brackets let the
             // name contain spaces.

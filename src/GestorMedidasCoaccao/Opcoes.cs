@@ -108,6 +108,7 @@ namespace GestorMedidasCoaccao
 			{
 				if(value != valores.feriados.incluirPascoa)
 				{
+					RecalcularAlertas = true;
 					Alterado = true;
 					valores.feriados.incluirPascoa = value;
 				}
@@ -120,6 +121,7 @@ namespace GestorMedidasCoaccao
 			{
 				if(value != valores.feriados.incluirCarnaval)
 				{
+					RecalcularAlertas = true;
 					Alterado = true;
 					valores.feriados.incluirCarnaval = value;
 				}
@@ -132,6 +134,7 @@ namespace GestorMedidasCoaccao
 			{
 				if(value != valores.feriados.incluirCorpoDeDeus)
 				{
+					RecalcularAlertas = true;
 					Alterado = true;
 					valores.feriados.incluirCorpoDeDeus = value;
 				}
@@ -144,6 +147,7 @@ namespace GestorMedidasCoaccao
 			{
 				if(value != valores.feriados.incluirSextaFeiraSanta)
 				{
+					RecalcularAlertas = true;
 					Alterado = true;
 					valores.feriados.incluirSextaFeiraSanta = value;
 				}
@@ -199,9 +203,11 @@ namespace GestorMedidasCoaccao
 
 		public static bool MostrarJanela(Form proprietario = null)
 		{
-			JanelaOpcoes janela = new JanelaOpcoes();
-			janela.ShowDialog(proprietario);
-			return janela.DialogResult == DialogResult.OK;
+			using(JanelaOpcoes janela = new JanelaOpcoes())
+			{
+				janela.ShowDialog(proprietario);
+				return janela.DialogResult == DialogResult.OK;
+			}
 		}
 
 		/// <summary>
@@ -321,6 +327,7 @@ namespace GestorMedidasCoaccao
 			}
 			else if(chave.GetValue("Gestor de Arguidos") != null)
 				chave.DeleteValue("Gestor de Arguidos");
+			chave.Close();
 		}
 
 		private static bool CarregarDeFicheiro()

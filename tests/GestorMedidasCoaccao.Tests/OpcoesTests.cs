@@ -1,12 +1,13 @@
 /*
  * Tests of the settings as Opcoes keeps them in opcoes.json through Json: every setting survives
  * a write and a read, a missing or mistyped value keeps its default, the two old files are merged,
- * the Opções dialog's OK saves what was changed in it, and Definir (which that OK calls) reloads a
- * register whose file changed, recalculates alerts when their days change and writes nothing when
- * nothing changed.
+ * the Opções dialog's OK saves what was changed in it (its holiday calendar naming the month it
+ * opens on), and Definir (which that OK calls) reloads a register whose file changed,
+ * recalculates alerts when their days change and writes nothing when nothing changed.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -90,6 +91,10 @@ namespace GestorMedidasCoaccao.Testes
             Assert.Equal(false, dados["FecharParaBandeja"]);
             Assert.Equal(30L, ((Dictionary<string, object>)dados["presos"])["DiasAlertaAmarelo"]);
             Assert.Equal(30, Ambiente.Presos.DiasAlertaAmarelo.DiasTotais());
+
+            // a legenda do calendário de feriados diz o mês em que ele abre
+            using (CalendarioFeriados calendario = new CalendarioFeriados())
+                Assert.Equal(new CultureInfo("pt-PT").DateTimeFormat.GetMonthName(calendario.SelectionStart.Month), calendario.Controls["legendaMes"].Text, ignoreCase: true);
         }
 
         [Fact]
