@@ -69,7 +69,7 @@ namespace GestorMedidasCoaccao
             legendaFeriadosMoveis = new System.Windows.Forms.Label();
             legendaFeriadosFixos = new System.Windows.Forms.Label();
             calendarioFeriados = new CalendarioFeriados();
-            dialogoFicheiroMedidass = new System.Windows.Forms.OpenFileDialog();
+            dialogoFicheiro = new System.Windows.Forms.OpenFileDialog();
             grupoSobre = new System.Windows.Forms.GroupBox();
             imagemIcone = new System.Windows.Forms.PictureBox();
             legendaLigacaoSite = new System.Windows.Forms.LinkLabel();
@@ -541,14 +541,14 @@ namespace GestorMedidasCoaccao
             calendarioFeriados.TabIndex = 0;
             calendarioFeriados.DateSelected += CalendarioFeriados_DateSelected;
             // 
-            // dialogoFicheiroMedidass
+            // dialogoFicheiro
             // 
-            dialogoFicheiroMedidass.CheckFileExists = false;
-            dialogoFicheiroMedidass.DefaultExt = "csv";
-            dialogoFicheiroMedidass.FileName = "medidas.csv";
-            dialogoFicheiroMedidass.Filter = "Ficheiros CSV|*.csv";
-            dialogoFicheiroMedidass.RestoreDirectory = true;
-            dialogoFicheiroMedidass.Title = "Escolher ficheiro que contém medidas de coacção";
+            dialogoFicheiro.CheckFileExists = false;
+            dialogoFicheiro.DefaultExt = "csv";
+            dialogoFicheiro.FileName = "medidas.csv";
+            dialogoFicheiro.Filter = "Ficheiros CSV|*.csv";
+            dialogoFicheiro.RestoreDirectory = true;
+            dialogoFicheiro.Title = "Escolher ficheiro que contém medidas de coacção";
             // 
             // grupoSobre
             // 
@@ -680,7 +680,7 @@ namespace GestorMedidasCoaccao
         private System.Windows.Forms.Label separadorAlertasBandeja;
         private System.Windows.Forms.Label legendaFicheiroMedidas;
         private System.Windows.Forms.Label legendaFicheiroPresos;
-        private System.Windows.Forms.OpenFileDialog dialogoFicheiroMedidass;
+        private System.Windows.Forms.OpenFileDialog dialogoFicheiro;
         private System.Windows.Forms.Button botaoEscolherFicheiroMedidas;
         private System.Windows.Forms.TextBox textoFicheiroMedidas;
         private System.Windows.Forms.Button botaoEscolherFicheiroPresos;

@@ -192,24 +192,24 @@ namespace GestorMedidasCoaccao
             foreach (Label l in legendasFicheiro)
                 l.AutoSize = true;
             // Calendário nunca pode estar colado ao rótulo "feriados fixos" e deslocar para direita se DipI>100%
-            var h = legendaFeriadosFixos.Bottom + 4;
-            // With the designer values the caption ends at 18+13=31, so h is 35 and the calendar
-            // at 24 moves down to 35.
-            if (calendarioFeriados.Top < h)
-                calendarioFeriados.Top = h;
+            var topoMinimo = legendaFeriadosFixos.Bottom + 4;
+            // With the designer values the caption ends at 18+13=31, so topoMinimo is 35 and the
+            // calendar at 24 moves down to 35.
+            if (calendarioFeriados.Top < topoMinimo)
+                calendarioFeriados.Top = topoMinimo;
             // Cada feriado que contenha um rótulo desloca todos os checkboxes de forma a que cada um arrume este
-            var d1 = calendarioFeriados.Right + 8 - legendaFeriadosMoveis.Left;
-            // d1 is how far the calendar's right edge plus an 8-pixel gap reaches into the
-            // movable-holiday column. Every control in that column shifts right by the same
-            // amount, so they stay aligned with each other.
-            if (d1 > 0)
+            var deslocamentoHorizontal = calendarioFeriados.Right + 8 - legendaFeriadosMoveis.Left;
+            // deslocamentoHorizontal is how far the calendar's right edge plus an 8-pixel gap
+            // reaches into the movable-holiday column. Every control in that column shifts right
+            // by the same amount, so they stay aligned with each other.
+            if (deslocamentoHorizontal > 0)
             {
-                legendaFeriadosMoveis.Left += d1;
-                checkIncluirPascoa.Left += d1;
-                checkIncluirCarnaval.Left += d1;
-                checkIncluirCorpoDeus.Left += d1;
-                checkIncluirSextaFeiraSanta.Left += d1;
-                botaoReporFeriados.Left += d1;
+                legendaFeriadosMoveis.Left += deslocamentoHorizontal;
+                checkIncluirPascoa.Left += deslocamentoHorizontal;
+                checkIncluirCarnaval.Left += deslocamentoHorizontal;
+                checkIncluirCorpoDeus.Left += deslocamentoHorizontal;
+                checkIncluirSextaFeiraSanta.Left += deslocamentoHorizontal;
+                botaoReporFeriados.Left += deslocamentoHorizontal;
             }
             // Grupo Geral: Inclui o botão de cada ficheiro
             grupoGeral.Width = Math.Max(grupoGeral.Width, botaoEscolherFicheiroMedidas.Right + 4);
@@ -223,10 +223,10 @@ namespace GestorMedidasCoaccao
             // Grupo Sobre: Inclui o ícone à direita de todos os rótulos e a ligação da esquerda (refiro-me ao rótulo com tamanho expandido)
             grupoSobre.Width = Math.Max(grupoSobre.Width, imagemIcone.Right + 7);
             // Alargar todos os grupos para ficarem do mesmo tamanho
-            var l2 = Math.Max(grupoGeral.Width, Math.Max(grupoAlertas.Width, Math.Max(grupoFeriados.Width, grupoSobre.Width)));
+            var larguraGrupos = Math.Max(grupoGeral.Width, Math.Max(grupoAlertas.Width, Math.Max(grupoFeriados.Width, grupoSobre.Width)));
             // All four groups take the widest width. For example, if the red suffix ends at
             // 361+35=396, grupoAlertas becomes 401 and the other three are widened to 401 too.
-            grupoSobre.Width = grupoFeriados.Width = grupoAlertas.Width = grupoGeral.Width = l2;
+            grupoSobre.Width = grupoFeriados.Width = grupoAlertas.Width = grupoGeral.Width = larguraGrupos;
             // Separadores horizontais não dependem do DipI e expandem apenas para encostar aos lados dos Grupos
             separadorGeral.Width = grupoGeral.Width - 2 * separadorGeral.Left;
             // Separators span the group minus equal left and right insets, so a 401-wide group
@@ -252,20 +252,20 @@ namespace GestorMedidasCoaccao
             // its left.
             botaoOK.Left = botaoCancelar.Left - 4 - botaoOK.Width;
             // Botões OK e Cancelar e grupo sobre só ficam alinhados à vertical depois de redimensionar o grupo Feriados para que os botões caibam nele.
-            int d2 = grupoFeriados.Top + Math.Max(calendarioFeriados.Bottom, botaoReporFeriados.Bottom) + 6 - grupoSobre.Top;
-            // d2 compares, in form coordinates, the lowest point of the calendar or the reset
-            // button plus 6 pixels with the top of the About group. For example, a calendar ending
-            // at 200 inside a group at 327 gives 327+200+6−524=9.
-            if (d2 > 0)
+            int deslocamentoVertical = grupoFeriados.Top + Math.Max(calendarioFeriados.Bottom, botaoReporFeriados.Bottom) + 6 - grupoSobre.Top;
+            // deslocamentoVertical compares, in form coordinates, the lowest point of the calendar
+            // or the reset button plus 6 pixels with the top of the About group. For example, a
+            // calendar ending at 200 inside a group at 327 gives 327+200+6−524=9.
+            if (deslocamentoVertical > 0)
             {
-                // A positive d2 grows the holiday group and pushes everything below it (the About
-                // group, both buttons and the client height) down by the same amount, so the gaps
-                // are kept. When d2 is zero or negative nothing moves.
-                grupoFeriados.Height += d2;
-                grupoSobre.Top += d2;
-                botaoOK.Top += d2;
-                botaoCancelar.Top += d2;
-                ClientSize = new System.Drawing.Size(ClientSize.Width, ClientSize.Height + d2);
+                // A positive deslocamentoVertical grows the holiday group and pushes everything
+                // below it (the About group, both buttons and the client height) down by the same
+                // amount, so the gaps are kept. When it is zero or negative nothing moves.
+                grupoFeriados.Height += deslocamentoVertical;
+                grupoSobre.Top += deslocamentoVertical;
+                botaoOK.Top += deslocamentoVertical;
+                botaoCancelar.Top += deslocamentoVertical;
+                ClientSize = new System.Drawing.Size(ClientSize.Width, ClientSize.Height + deslocamentoVertical);
             }
         }
 
@@ -368,13 +368,13 @@ namespace GestorMedidasCoaccao
             try
             {
                 // Converter todos os ficheiros numa matriz simples
-                string[] f = textosFicheiro.Select(t => t.Text).ToArray();
+                string[] ficheiros = textosFicheiro.Select(t => t.Text).ToArray();
                 // Dias dos alertas traduzidos de decimal para inteiro
-                int[] ca = numerosAmarelo.Select(n => decimal.ToInt32(n.Value)).ToArray();
-                // decimal.ToInt32 truncates toward zero. f, ca and cv keep the
+                int[] diasAmarelos = numerosAmarelo.Select(n => decimal.ToInt32(n.Value)).ToArray();
+                // decimal.ToInt32 truncates toward zero. The three arrays keep the
                 // TabelaRegistos.Activos index order, so each entry passed to Opcoes.Definir lines
                 // up with the CSV table at the same index.
-                int[] cv = numerosVermelho.Select(n => decimal.ToInt32(n.Value)).ToArray();
+                int[] diasVermelhos = numerosVermelho.Select(n => decimal.ToInt32(n.Value)).ToArray();
                 // Guardar todas as entradas no formulário para o ficheiro de configuração
                 Opcoes.Definir(
                     checkIniciarComWindows.Checked,
@@ -387,7 +387,7 @@ namespace GestorMedidasCoaccao
                     checkIncluirCorpoDeus.Checked,
                     checkIncluirSextaFeiraSanta.Checked,
                     calendarioFeriados.AnnuallyBoldedDates,
-                    f, ca, cv);
+                    ficheiros, diasAmarelos, diasVermelhos);
             }
             catch (Exception)
             {
@@ -434,20 +434,20 @@ namespace GestorMedidasCoaccao
         private void BotaoEscolherFicheiro_Click(object sender, EventArgs e)
         {
             // Índice no array onde o botão guardou a ligação
-            int indice = (int)((System.Windows.Forms.Button)sender).Tag;
+            int indice = (int)((Button)sender).Tag;
             // Objecto do produto
             Produto p = TabelaRegistos.Activos[indice].Produto;
             // Caixa de diálogo para escolher o ficheiro
-            dialogoFicheiroMedidass.FileName = string.IsNullOrEmpty(textosFicheiro[indice].Text) ? p.FicheiroCSVporDefeito : textosFicheiro[indice].Text;
+            dialogoFicheiro.FileName = string.IsNullOrEmpty(textosFicheiro[indice].Text) ? p.FicheiroCSVporDefeito : textosFicheiro[indice].Text;
             // One OpenFileDialog serves both rows. Its file name starts from the row's current
             // text, or from the product's default file when the box is empty, and its title comes
             // from the product, so both are reset on every click. The designer turns
             // CheckFileExists off, so a path that does not exist yet can be chosen.
-            dialogoFicheiroMedidass.Title = p.TituloDialogoFicheiro;
+            dialogoFicheiro.Title = p.TituloDialogoFicheiro;
             // Mostrar o diálogo para escolher novo ficheiro
-            if (dialogoFicheiroMedidass.ShowDialog(this) == DialogResult.OK)
+            if (dialogoFicheiro.ShowDialog(this) == DialogResult.OK)
                 // O carregamento do novo ficheiro é efectuado do lado do formulário inicial após o fecho do diálogo para poder fazer recarga em tempo real
-                textosFicheiro[indice].Text = dialogoFicheiroMedidass.FileName;
+                textosFicheiro[indice].Text = dialogoFicheiro.FileName;
         }
 
         /// <summary>

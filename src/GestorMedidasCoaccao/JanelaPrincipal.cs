@@ -36,7 +36,7 @@ namespace GestorMedidasCoaccao
         /// Static. The timer compares its date with today's to detect a new day, and printing puts
         /// it in the title. Only the timer moves it forward, after a recalculation.
         /// </summary>
-        private static DateTime UltimaActualiacao = DateTime.Now; // quando foi feita a última actualização
+        private static DateTime UltimaActualizacao = DateTime.Now; // quando foi feita a última actualização
 
         // altura da linha do cabeçalho "ideal" (medida nos cabeçalhos com mais linhas de texto);
         // altura "alvo", que é a usada no cabeçalho;
@@ -365,10 +365,10 @@ namespace GestorMedidasCoaccao
             // even though the DataTable has others.
             this.tabelaVisualRegistos.AutoGenerateColumns = false;
             // cor das linhas da grelha: a cor do caixilho dos botões, 35% mais clara
-            Color corDas_bordas = SystemColors.ControlDark;        // caixilho dos botões
+            Color corDasBordas = SystemColors.ControlDark;        // caixilho dos botões
             // Moves each channel of ControlDark 35% of the way towards 255. A channel of 160
             // becomes 160+95*35/100 = 193.
-            this.tabelaVisualRegistos.GridColor = Color.FromArgb(corDas_bordas.R + (255 - corDas_bordas.R) * 35 / 100, corDas_bordas.G + (255 - corDas_bordas.G) * 35 / 100, corDas_bordas.B + (255 - corDas_bordas.B) * 35 / 100);
+            this.tabelaVisualRegistos.GridColor = Color.FromArgb(corDasBordas.R + (255 - corDasBordas.R) * 35 / 100, corDasBordas.G + (255 - corDasBordas.G) * 35 / 100, corDasBordas.B + (255 - corDasBordas.B) * 35 / 100);
             // The old column objects are dropped here, which is why the date sort state is reset
             // right after.
             this.tabelaVisualRegistos.Columns.Clear();
@@ -513,8 +513,8 @@ namespace GestorMedidasCoaccao
             }
 
             // há menos linhas do que as que cabem: só ajusta se não sobrar espaço para mais uma linha
-            int espaco_necessario = (totalLinhas + 1) * this.alturaLinhaNatural;
-            if (espaco_necessario > alturaDisponivel)
+            int espacoNecessario = (totalLinhas + 1) * this.alturaLinhaNatural;
+            if (espacoNecessario > alturaDisponivel)
             {
                 // divide o espaço disponível pelas linhas
                 int novaAltura = alturaDisponivel / totalLinhas; // divisão inteira
@@ -823,7 +823,7 @@ namespace GestorMedidasCoaccao
                 // The title is the product's print title, " em ", and the last recalculation time
                 // in the short format. The active filters and the same total as the count label
                 // are added.
-                ClsPrint imprimir = new ClsPrint(this.tabelaVisualRegistos, this.registos.Produto.TituloImpressao + " em " + new Data(UltimaActualiacao, Data.Formato.Curto).ToString(), Filtros.TextoCompleto(), "Total: " + this.TextoNumeroLinhas());
+                ClsPrint imprimir = new ClsPrint(this.tabelaVisualRegistos, this.registos.Produto.TituloImpressao + " em " + new Data(UltimaActualizacao, Data.Formato.Curto).ToString(), Filtros.TextoCompleto(), "Total: " + this.TextoNumeroLinhas());
                 imprimir.PrintForm();
             }
             catch (Exception)
@@ -888,10 +888,10 @@ namespace GestorMedidasCoaccao
             DateTime agora = DateTime.Now;
             // 0 turns the hour limit off. With a value of 4, a tick 4 or more hours after the last
             // recalculation sets the limit as reached even on the same day.
-            bool limiteDaBandejaAtingido = Opcoes.BandejaHorasAlerta > 0 && (agora - UltimaActualiacao).TotalHours >= Opcoes.BandejaHorasAlerta; // alertar a bandeja a cada X horas não importa se mudou o dia
+            bool limiteDaBandejaAtingido = Opcoes.BandejaHorasAlerta > 0 && (agora - UltimaActualizacao).TotalHours >= Opcoes.BandejaHorasAlerta; // alertar a bandeja a cada X horas não importa se mudou o dia
 
             // Recalculation happens on a new calendar day or when the hour limit is reached.
-            if (UltimaActualiacao.Date < agora.Date | limiteDaBandejaAtingido)
+            if (UltimaActualizacao.Date < agora.Date | limiteDaBandejaAtingido)
             {
                 TabelaRegistos.RecalcularTodas();
                 Bandeja.Actualizar();
@@ -899,7 +899,7 @@ namespace GestorMedidasCoaccao
                 this.separadores.Invalidate();
                 this.tabelaVisualRegistos.Refresh();
                 // The next day and hour checks count from this moment.
-                UltimaActualiacao = agora;
+                UltimaActualizacao = agora;
             }
         }
 

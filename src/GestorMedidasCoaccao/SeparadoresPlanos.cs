@@ -73,32 +73,32 @@ namespace GestorMedidasCoaccao
 
         private void DesenharMolduraPagina(TabPage pagina, Graphics g)
         {
-            int j = pagina.ClientSize.Width;
-            int k = pagina.ClientSize.Height;
-            int m = 0;
-            // For a page that is not selected, m of 0 and n of -1 make the top edge one full line.
-            // For the selected page they hold the tab's left and right in page coordinates: with
-            // the page at Left 4 and the tab spanning 4 to 80, m is 0 and n is 76, so only the
-            // part from 76 to the right end is drawn.
-            int n = -1;
+            int largura = pagina.ClientSize.Width;
+            int altura = pagina.ClientSize.Height;
+            int inicioAba = 0;
+            // For a page that is not selected, inicioAba of 0 and fimAba of -1 make the top edge
+            // one full line. For the selected page they hold the tab's left and right in page
+            // coordinates: with the page at Left 4 and the tab spanning 4 to 80, inicioAba is 0
+            // and fimAba is 76, so only the part from 76 to the right end is drawn.
+            int fimAba = -1;
             if (SelectedTab == pagina && SelectedIndex >= 0)
             {
                 Rectangle r = RectanguloDesenhoAba(SelectedIndex);
-                m = r.X - pagina.Left;
-                n = r.Right - pagina.Left;
+                inicioAba = r.X - pagina.Left;
+                fimAba = r.Right - pagina.Left;
             }
             using (Pen pen = new Pen(SystemColors.ControlDark, 1))
             {
-                g.DrawLine(pen, 0, 0, 0, k - 1);
-                g.DrawLine(pen, j - 1, 0, j - 1, k - 1);
-                g.DrawLine(pen, 0, k - 1, j - 1, k - 1);
-                if (m > 0)
+                g.DrawLine(pen, 0, 0, 0, altura - 1);
+                g.DrawLine(pen, largura - 1, 0, largura - 1, altura - 1);
+                g.DrawLine(pen, 0, altura - 1, largura - 1, altura - 1);
+                if (inicioAba > 0)
                 {
-                    g.DrawLine(pen, 0, 0, m, 0);
+                    g.DrawLine(pen, 0, 0, inicioAba, 0);
                 }
-                if (n <= j - 1)
+                if (fimAba <= largura - 1)
                 {
-                    g.DrawLine(pen, n, 0, j - 1, 0);
+                    g.DrawLine(pen, fimAba, 0, largura - 1, 0);
                 }
             }
         }

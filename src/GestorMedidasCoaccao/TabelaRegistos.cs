@@ -68,12 +68,12 @@ namespace GestorMedidasCoaccao {
         /// rank as more severe; with no registered tables the result is Nenhum.
         /// </summary>
         public static Alertas.Tipo PiorAlerta() {
-            Alertas.Tipo melhor = Alertas.Tipo.Nenhum;
+            Alertas.Tipo pior = Alertas.Tipo.Nenhum;
             foreach (TabelaRegistos tabela in activos) {
                 Alertas.Tipo actual = tabela.Alertas.Actual();
-                if (actual < melhor) melhor = actual;
+                if (actual < pior) pior = actual;
             }
-            return melhor;
+            return pior;
         }
 
         public DataTable Tabela = new DataTable();

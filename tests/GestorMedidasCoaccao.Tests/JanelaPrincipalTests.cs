@@ -172,7 +172,7 @@ namespace GestorMedidasCoaccao.Testes
                 Assert.Equal(Alertas.Tipo.Nenhum, Ambiente.Presos.Alertas.Actual());
 
                 // a última actualização foi ontem
-                typeof(JanelaPrincipal).GetField("UltimaActualiacao", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, DateTime.Now.AddDays(-1));
+                typeof(JanelaPrincipal).GetField("UltimaActualizacao", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, DateTime.Now.AddDays(-1));
                 typeof(JanelaPrincipal).GetMethod("Temporizador", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(janela, new object[] { null, EventArgs.Empty });
                 Assert.Contains("Eva,3/20", File.ReadAllText("presos.csv"));
                 Assert.Equal(Alertas.Tipo.Expirado, Ambiente.Presos.Alertas.Actual());

@@ -14,5 +14,5 @@ internal sealed class RefSafetyRulesAttribute : Attribute
 {
     public readonly int Version;
 
-    public RefSafetyRulesAttribute(int a) => Version = a;
+    public RefSafetyRulesAttribute(int version) => Version = version;
 }
