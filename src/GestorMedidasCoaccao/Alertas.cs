@@ -56,8 +56,8 @@ namespace GestorMedidasCoaccao
             if (conjuntos == null) 
             {
                 int qAlertas = Math.Max(1, registos.QuantidadeActosAlerta);
-                this.conjuntos = new HashSet<DataRow>[3, qAlertas];
-                for (int tipo = 0; tipo < 3; tipo++)
+                this.conjuntos = new HashSet<DataRow>[(int)Tipo.Nenhum, qAlertas];
+                for (int tipo = 0; tipo < (int)Tipo.Nenhum; tipo++)
                 {
                     for (int acto = 0; acto < qAlertas; acto++)
                     {
@@ -75,7 +75,7 @@ namespace GestorMedidasCoaccao
         {
             // Scanning types in the outer loop returns the most urgent type present in any act;
             // one yellow row in act 0 and one expired row in act 1 gives Expirado.
-            for (int tipo = 0; tipo < 3; tipo++)
+            for (int tipo = 0; tipo < (int)Tipo.Nenhum; tipo++)
             {
                 for (int acto = 0; acto < QuantidadeActos; acto++)
                 {
@@ -176,9 +176,9 @@ namespace GestorMedidasCoaccao
         private void RemoverActo(DataRow linha, int acto)
         {
             if (acto < 0 || acto >= QuantidadeActos) return;
-            Conjuntos()[0, acto].Remove(linha);
-            Conjuntos()[1, acto].Remove(linha);
-            Conjuntos()[2, acto].Remove(linha);
+            Conjuntos()[(int)Tipo.Expirado, acto].Remove(linha);
+            Conjuntos()[(int)Tipo.Vermelho, acto].Remove(linha);
+            Conjuntos()[(int)Tipo.Amarelo, acto].Remove(linha);
         }
 
         /** Remove uma linha da lista de alertas, se necessário. */
@@ -192,11 +192,9 @@ namespace GestorMedidasCoaccao
         {
             // Empties every set but keeps the array and its size.
             var conjuntos = Conjuntos();
-            int a1 = conjuntos.GetUpperBound(0);
-            int a2 = conjuntos.GetUpperBound(1);
-            for (int tipo = conjuntos.GetLowerBound(0); tipo <= a1; tipo++)
+            for (int tipo = conjuntos.GetLowerBound(0); tipo <= conjuntos.GetUpperBound(0); tipo++)
             {
-                for (int acto = conjuntos.GetLowerBound(1); acto <= a2; acto++) conjuntos[tipo, acto].Clear();
+                for (int acto = conjuntos.GetLowerBound(1); acto <= conjuntos.GetUpperBound(1); acto++) conjuntos[tipo, acto].Clear();
             }
         }
 
@@ -237,9 +235,9 @@ namespace GestorMedidasCoaccao
         public Tipo ObterTipo(DataRow linha, int acto)
         {
             if (acto < 0 || acto >= QuantidadeActos) return Tipo.Nenhum;
-            if (Conjuntos()[0, acto].Contains(linha)) return Tipo.Expirado;
-            if (Conjuntos()[1, acto].Contains(linha)) return Tipo.Vermelho;
-            if (Conjuntos()[2, acto].Contains(linha)) return Tipo.Amarelo;
+            if (Conjuntos()[(int)Tipo.Expirado, acto].Contains(linha)) return Tipo.Expirado;
+            if (Conjuntos()[(int)Tipo.Vermelho, acto].Contains(linha)) return Tipo.Vermelho;
+            if (Conjuntos()[(int)Tipo.Amarelo, acto].Contains(linha)) return Tipo.Amarelo;
             return Tipo.Nenhum;
         }
 

@@ -54,11 +54,9 @@ namespace GestorMedidasCoaccao
                 // divisória
                 int xline = this.ClientRectangle.Width - SplitWidth;
                 // The divider runs from 4 pixels above to 8 pixels below the arrow's top row.
-                int a1 = cy - 4;
-                int a2 = cy + 8;
                 using (Pen pen = new Pen(Brushes.DarkGray) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dot })
                 {
-                    pevent.Graphics.DrawLine(pen, xline, a1, xline, a2);
+                    pevent.Graphics.DrawLine(pen, xline, cy - 4, xline, cy + 8);
                 }
             }
         }
