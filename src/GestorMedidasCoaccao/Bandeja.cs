@@ -53,7 +53,7 @@ namespace GestorMedidasCoaccao
             // No balloon appears when no table has warnings.
             if (avisos.Count == 0) return;
             Icone.BalloonTipIcon = urgente ? ToolTipIcon.Warning : ToolTipIcon.Info;
-            Icone.BalloonTipTitle = "Gestor de Arguidos";
+            Icone.BalloonTipTitle = Programa.Titulo;
             String textoAviso = String.Join("\n", avisos.ToArray());
             // Balloon text is capped at 255 characters by keeping 252 and adding "...".
             if (textoAviso.Length > 255) textoAviso = textoAviso.Substring(0, 255 - 3).TrimEnd() + "...";

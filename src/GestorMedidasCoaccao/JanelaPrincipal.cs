@@ -119,8 +119,8 @@ namespace GestorMedidasCoaccao
         public JanelaPrincipal()
         {
             this.InitializeComponent();
-            this.Text = "Gestor de Arguidos";
-            this.legendaTitulo.Text = "Gestor de Arguidos";
+            this.Text = Programa.Titulo;
+            this.legendaTitulo.Text = Programa.Titulo;
             // Uses the product of TabelaRegistos.Activo before any tab has been selected;
             // ActualizarNumeroLinhas later replaces this text.
             this.legendaContagem.Text = "0 " + TabelaRegistos.Activo.Produto.ContagemInicial;

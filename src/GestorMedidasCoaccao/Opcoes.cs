@@ -182,7 +182,7 @@ namespace GestorMedidasCoaccao
 			// Alterado set; cancelling it makes Inicializar return false.
 			if(!CarregarDeFicheiro())
 			{
-				MessageBox.Show("O " + NomeParaArtigo + " ainda não se encontra configurado.\n\nPor favor defina as configurações.", "Gestor de Arguidos");
+				MessageBox.Show("O " + NomeParaArtigo + " ainda não se encontra configurado.\n\nPor favor defina as configurações.", Programa.Titulo);
 				valores = new Valores();
 				Alterado = true;
 				JanelaPrincipal.Iniciado = true;
@@ -198,7 +198,7 @@ namespace GestorMedidasCoaccao
 		private static string NomeParaArtigo
 		{
 			// Lower-cased so it reads inside the sentence after the article.
-			get { return "Gestor de Arguidos".ToLowerInvariant(); }
+			get { return Programa.Titulo.ToLowerInvariant(); }
 		}
 
 		public static bool MostrarJanela(Form proprietario = null)
@@ -322,11 +322,11 @@ namespace GestorMedidasCoaccao
 			{
 				// The value is rewritten only when it is missing or holds a different path, for
 				// example after the executable was moved.
-				if(chave.GetValue("Gestor de Arguidos") == null || chave.GetValue("Gestor de Arguidos").ToString() != Application.ExecutablePath)
-					chave.SetValue("Gestor de Arguidos", Application.ExecutablePath);
+				if(chave.GetValue(Programa.NomeRegisto) == null || chave.GetValue(Programa.NomeRegisto).ToString() != Application.ExecutablePath)
+					chave.SetValue(Programa.NomeRegisto, Application.ExecutablePath);
 			}
-			else if(chave.GetValue("Gestor de Arguidos") != null)
-				chave.DeleteValue("Gestor de Arguidos");
+			else if(chave.GetValue(Programa.NomeRegisto) != null)
+				chave.DeleteValue(Programa.NomeRegisto);
 			chave.Close();
 		}
 
@@ -335,11 +335,11 @@ namespace GestorMedidasCoaccao
 			// The file is looked up relative to the current directory. If it exists but cannot be
 			// parsed, loading fails without trying the old files, and Inicializar then asks for
 			// new settings.
-			if(File.Exists("opcoes.json"))
+			if(File.Exists(Programa.FicheiroOpcoes))
 			{
 				try
 				{
-					valores = DeJson(File.ReadAllText("opcoes.json"));
+					valores = DeJson(File.ReadAllText(Programa.FicheiroOpcoes));
 					return true;
 				}
 				catch(Exception e)
@@ -372,7 +372,7 @@ namespace GestorMedidasCoaccao
 		private static void GuardarEmFicheiro()
 		{
 			// Overwrites opcoes.json as UTF-8 without a byte-order mark.
-			using(StreamWriter escritor = new StreamWriter("opcoes.json", false, new UTF8Encoding(false)))
+			using(StreamWriter escritor = new StreamWriter(Programa.FicheiroOpcoes, false, new UTF8Encoding(false)))
 			{
 				escritor.Write(ParaJson(valores));
 			}
@@ -628,7 +628,7 @@ namespace GestorMedidasCoaccao
 				iniciarMinimizado = true;
 				minimizarParaBandeja = true;
 				fecharParaBandeja = true;
-				bandejaHorasAlerta = 3;
+				bandejaHorasAlerta = Programa.BandejaHorasAlerta;
 				feriados = new Feriados();
 				porProduto = new List<ValoresProduto>();
 

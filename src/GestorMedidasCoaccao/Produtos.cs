@@ -60,11 +60,10 @@ namespace GestorMedidasCoaccao
         haVermelho = true;
         if (expiradas == 1)
         {
-          // When exactly one row matches, the message names it, reading the case from column 1,
-          // the defendant from column 0 and the end date from column 8. When several rows match,
-          // only the count is given.
+          // When exactly one row matches, the message names it, reading the case, the defendant
+          // and the end date from its columns. When several rows match, only the count is given.
           DataRow m = alertas.PrimeiraLinha(AlertasMedidas.Acto.Prisao, Alertas.Tipo.Expirado);
-          aviso += "A medida coactiva do processo " + m[1].ToString() + ", relativa ao arguido " + m[0].ToString() + ", expirou em " + m[8].ToString() + "!";
+          aviso += "A medida coactiva do processo " + m[(int)TabelaMedidas.Indices.Processo].ToString() + ", relativa ao arguido " + m[(int)TabelaMedidas.Indices.Arguido].ToString() + ", expirou em " + m[(int)TabelaMedidas.Indices.Extincao].ToString() + "!";
         }
         else aviso += expiradas + " medidas coactivas já expiraram!";
       }
@@ -76,9 +75,9 @@ namespace GestorMedidasCoaccao
         if (expiradasrevisao == 1)
         {
           DataRow m = alertas.PrimeiraLinha(AlertasMedidas.Acto.Revisao, Alertas.Tipo.Expirado);
-          // A review's date comes from column 7, whereas the measure's own end date comes from
-          // column 8.
-          aviso += "A revisão da medida coactiva do processo " + m[1].ToString() + ", relativa ao arguido " + m[0].ToString() + ", expirou em " + m[7].ToString() + "!";
+          // A review's date comes from ProximaRevisao, whereas the measure's own end date comes
+          // from Extincao.
+          aviso += "A revisão da medida coactiva do processo " + m[(int)TabelaMedidas.Indices.Processo].ToString() + ", relativa ao arguido " + m[(int)TabelaMedidas.Indices.Arguido].ToString() + ", expirou em " + m[(int)TabelaMedidas.Indices.ProximaRevisao].ToString() + "!";
         }
         else aviso += expiradasrevisao.ToString() + " revisões já expiraram!";
       }
@@ -93,7 +92,7 @@ namespace GestorMedidasCoaccao
         if (vermelhas == 1)
         {
           DataRow m = alertas.PrimeiraLinha(AlertasMedidas.Acto.Prisao, Alertas.Tipo.Vermelho);
-          aviso += "A medida coactiva do processo " + m[1].ToString() + ", relativa ao arguido " + m[0].ToString() + ", termina em " + m[8].ToString() + ".";
+          aviso += "A medida coactiva do processo " + m[(int)TabelaMedidas.Indices.Processo].ToString() + ", relativa ao arguido " + m[(int)TabelaMedidas.Indices.Arguido].ToString() + ", termina em " + m[(int)TabelaMedidas.Indices.Extincao].ToString() + ".";
         }
         else aviso += vermelhas + " medidas coactivas terminam em menos de " + registos.DiasAlertaVermelho.DiasTotais().ToString() + " dias.";
       }
@@ -105,7 +104,7 @@ namespace GestorMedidasCoaccao
         if (vermelhasrevisao == 1)
         {
           DataRow m = alertas.PrimeiraLinha(AlertasMedidas.Acto.Revisao, Alertas.Tipo.Vermelho);
-          aviso += "A revisão da medida coactiva do processo " + m[1].ToString() + ", relativa ao arguido " + m[0].ToString() + ", termina em " + m[7].ToString() + ".";
+          aviso += "A revisão da medida coactiva do processo " + m[(int)TabelaMedidas.Indices.Processo].ToString() + ", relativa ao arguido " + m[(int)TabelaMedidas.Indices.Arguido].ToString() + ", termina em " + m[(int)TabelaMedidas.Indices.ProximaRevisao].ToString() + ".";
         }
         else aviso += vermelhasrevisao.ToString() + " medidas coactivas precisam de ser revistas em menos de " + registos.DiasAlertaVermelho.DiasTotais().ToString() + " dias.";
       }
@@ -183,9 +182,7 @@ namespace GestorMedidasCoaccao
         if (expiradas == 1)
         {
           DataRow m = registos.Alertas.PrimeiraLinha(Alertas.Tipo.Expirado);
-          // Column 0 holds the detainee, column 1 the case and column 3 the release date. Column 3
-          // matches TabelaPresos.Indices.DataLibertacao.
-          aviso += "A libertação de " + m[0].ToString() + ", do processo " + m[1].ToString() + ", estava marcada para " + m[3].ToString() + " e ainda não foi cumprida!";
+          aviso += "A libertação de " + m[(int)TabelaPresos.Indices.Arguido].ToString() + ", do processo " + m[(int)TabelaPresos.Indices.Processo].ToString() + ", estava marcada para " + m[(int)TabelaPresos.Indices.DataLibertacao].ToString() + " e ainda não foi cumprida!";
         }
         else aviso += expiradas + " presos têm a data de libertação ultrapassada!";
       }
@@ -197,7 +194,7 @@ namespace GestorMedidasCoaccao
         if (vermelhas == 1)
         {
           DataRow m = registos.Alertas.PrimeiraLinha(Alertas.Tipo.Vermelho);
-          aviso += "A libertação de " + m[0].ToString() + ", do processo " + m[1].ToString() + ", está marcada para " + m[3].ToString() + ".";
+          aviso += "A libertação de " + m[(int)TabelaPresos.Indices.Arguido].ToString() + ", do processo " + m[(int)TabelaPresos.Indices.Processo].ToString() + ", está marcada para " + m[(int)TabelaPresos.Indices.DataLibertacao].ToString() + ".";
         }
         else aviso += vermelhas + " libertações estão marcadas para menos de " + registos.DiasAlertaVermelho.DiasTotais().ToString() + " dias.";
       }

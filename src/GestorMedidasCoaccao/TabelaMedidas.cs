@@ -18,7 +18,7 @@ namespace GestorMedidasCoaccao
   {
     /// <summary>
     /// Positions of the columns, in the order of the Criar calls. ProdutoMedidas.AvisoBalao reads
-    /// ProximaRevisao and Extincao by these numbers.
+    /// a row's defendant, case and dates through them.
     /// </summary>
     public enum Indices { Arguido = 0, Processo, Juizo, Medida, Fase, DataAplicacao, UltimaRevisao, ProximaRevisao, Extincao }
 
