@@ -102,7 +102,6 @@ internal class ClsPrint
     /// </summary>
     private int PrintColumnNames(PrintPageEventArgs e, int posicao)
     {
-        int _retorno = 0;
         int _nColumn = 0;
         foreach (DataGridViewColumn _GridCol in gw.Columns)      // Print Names of All Columns
         {
@@ -111,8 +110,7 @@ internal class ClsPrint
             e.Graphics.DrawString(_GridCol.HeaderText, celulaFont, Brushes.Black, new RectangleF((int)arrColumnLefts[_nColumn], posicao, (int)arrColumnWidths[_nColumn], iHeaderHeight), strFormat);
             _nColumn++;
         }
-        _retorno = iHeaderHeight;
-        return _retorno;
+        return iHeaderHeight;
     }
 
     private void _printDocument_PrintPage(object sender, PrintPageEventArgs e)
@@ -142,7 +140,7 @@ internal class ClsPrint
                 // Scales the screen width to the printable width; the expression reduces to
                 // GridCol.Width * MarginBounds.Width / iTotalWidth, floored. Example: a 200-pixel
                 // column in a grid totalling 800, with a 1000-wide margin area, prints 250 wide.
-                iTmpWidth = (int)(Math.Floor((double)((double)GridCol.Width / (double)iTotalWidth * (double)iTotalWidth * ((double)e.MarginBounds.Width / (double)iTotalWidth))));
+                iTmpWidth = (int)Math.Floor((double)GridCol.Width / iTotalWidth * iTotalWidth * ((double)e.MarginBounds.Width / iTotalWidth));
 
                 // Each column overwrites iHeaderHeight, so the value kept is the measured header
                 // text height of the last column plus 20 of padding.
