@@ -1,8 +1,8 @@
 /*
- * Splits CSV texto into registos, one string array each. Fields are split by the delimitador and a
- * record ends at "\r\n", "\n" or "\r"; a last line without a line break still counts, and an vazio
- * line gives an vazio record. A campo in quotation marks may hold delimiters, line breaks and
- * doubled quotation marks, which read as one. When the Config's delimitador is '\x0', as in
+ * Splits CSV text into records, one string array each. Fields are split by the delimiter and a
+ * record ends at "\r\n", "\n" or "\r"; a last line without a line break still counts, and an empty
+ * line gives an empty record. A field in quotation marks may hold delimiters, line breaks and
+ * doubled quotation marks, which read as one. When the Config's delimiter is '\x0', as in
  * DefaultRead, it is taken from the first record: the first ';', ',' or tab outside quotation
  * marks, or ',' when there is none.
  */

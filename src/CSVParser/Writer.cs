@@ -1,8 +1,8 @@
 /*
- * Builds CSV texto one record at a time: each record's campos are joined by the delimiter and ended
- * by NewLineMark. A campo holding the delimiter, the quotation mark, '\r' or '\n' is put in
- * quotation marks with its own quotation marks doubled, and null is written as an empty campo.
- * Write returns the whole texto built so far.
+ * Builds CSV text one record at a time: each record's fields are joined by the delimiter and ended
+ * by NewLineMark. A field holding the delimiter, the quotation mark, '\r' or '\n' is put in
+ * quotation marks with its own quotation marks doubled, and null is written as an empty field.
+ * Write returns the whole text built so far.
  */
 using System.Text;
 
