@@ -111,17 +111,17 @@ namespace GestorMedidasCoaccao
                 return;
             }
             Rectangle r = new Rectangle(30, 0, Width - 60, 0);
-            int m = Width / 2;
+            int meio = Width / 2;
             for (int i = 0; i < Height; i++)
             {
                 if (r.Y == 0)
                 {
-                    if (HitTest(m, i).HitArea == MonthCalendar.HitArea.TitleBackground)
+                    if (HitTest(meio, i).HitArea == MonthCalendar.HitArea.TitleBackground)
                     {
                         r.Y = i;
                     }
                 }
-                else if (HitTest(m, i).HitArea != MonthCalendar.HitArea.TitleBackground)
+                else if (HitTest(meio, i).HitArea != MonthCalendar.HitArea.TitleBackground)
                 {
                     r.Height = i - r.Y;
                     break;

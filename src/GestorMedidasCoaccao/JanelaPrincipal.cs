@@ -693,7 +693,7 @@ namespace GestorMedidasCoaccao
         }
 
         // O utilizador mudou a data no selector: vai para o valor seleccionado na grelha, recalcula a linha e actualiza a bandeja e o cabeçalho
-        private void GridDatePicker_OnTextChange(object sender, EventArgs e)
+        private void GridDatePicker_ValueChanged(object sender, EventArgs e)
         {
             ((Data)this.tabelaVisualRegistos.CurrentCell.Value).Dia = this.selectorDeData.Value;
             // The new date is already in the cell's value, so the row's alerts are recalculated
@@ -1057,7 +1057,7 @@ namespace GestorMedidasCoaccao
                     // ValueChanged is raised on every platform when a day is chosen or typed; Mono's
                     // picker raises neither TextChanged nor CloseUp then, so it also goes away when it
                     // loses the focus.
-                    this.selectorDeData.ValueChanged += this.GridDatePicker_OnTextChange;
+                    this.selectorDeData.ValueChanged += this.GridDatePicker_ValueChanged;
                     this.selectorDeData.Leave += (a, b) => this.selectorDeData.Visible = false;
                     this.selectorDeData.Visible = false;
                 }
