@@ -54,7 +54,7 @@ namespace GestorMedidasCoaccao
             x += LegendaFiltro.Size.Width;
 
             Controlos = new List<CheckBox>();
-            foreach (String str in filtros)
+            foreach (String coluna in filtros)
             {
                 CheckBox escolhaFiltro = new CheckBox
                 {
@@ -62,9 +62,9 @@ namespace GestorMedidasCoaccao
                     Checked = true,
                     CheckState = CheckState.Checked,
                     Location = new Point(x, 0),
-                    Name = "filtro" + str,
+                    Name = "filtro" + coluna,
                     TabIndex = tabIndex,
-                    Text = str,
+                    Text = coluna,
                     UseVisualStyleBackColor = true
                 };
                 // Toggling a box enables or disables the text box and reapplies the filter at
